@@ -1,0 +1,20 @@
+using System;
+using UnityEngine;
+
+public class NewVehicleUnlockedListner : MonoBehaviour
+{
+	private void Start()
+	{
+	}
+
+	private void Update()
+	{
+	}
+
+	public void OnClickCross()
+	{
+		// Returns to the state that opened the notice before removing it.
+		SingeltonBase<GameManager>.Instance.ChangeState(SingeltonBase<GameManager>.Instance.GetPreviousGameState());
+		UnityEngine.Object.Destroy(base.gameObject);
+	}
+}

@@ -1,0 +1,28 @@
+using UnityEngine;
+
+/// <summary>
+/// Mode unlock prompt. The static mode is shared across instances.
+/// </summary>
+public class UnlockModesEventListner : MonoBehaviour {
+	public static Constants.GAME_MODE mode;
+	public GameObject label_free;
+	public GameObject label_career;
+	void Start () {
+	}
+
+	void Update () {
+	
+	}
+
+	public void onClickCancel(){
+		SingeltonBase<GameManager>.Instance.ChangeState (GameManager.SoundState.BUTTONCLICKSOUND, SingeltonBase<GameManager>.Instance.GetPreviousGameState ());
+	}
+	public void onClickWatchVideo() {
+		// The rewarded flag must be set before ShowAd.
+		UnityAdsHelper.isRewardedAd = true;
+		UnityAdsHelper.ShowAd ("rewardedVideo");
+	}
+
+	public void onClickUnlockMode() {
+	}
+}
