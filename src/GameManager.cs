@@ -397,7 +397,7 @@ public class GameManager : SingeltonBase<GameManager>
                 UserPrefs.isRestoreDone = true;
                 GameObject error1 = Instantiate(Resources.Load("MenusNew/SubMenusNew/IAP_Result")) as GameObject;
                 error1.GetComponent<IAPResultHandler>().SetText("Nothing to restore.");
-                FindObjectOfType<StoreMenuEventListner>().RefreshStatus();
+                foreach (StoreMenuEventListner store in FindObjectsOfType<StoreMenuEventListner>()) store.RefreshStatus();
                 UserPrefs.Save();
                 
             }
@@ -441,7 +441,7 @@ public class GameManager : SingeltonBase<GameManager>
                         GameObject error1 = Instantiate(Resources.Load("MenusNew/SubMenusNew/IAP_Result")) as GameObject;
                         error1.GetComponent<IAPResultHandler>().SetText("Successfully added 2 missiles and 2 shields per level.");
                     }
-                    FindObjectOfType<StoreMenuEventListner>().RefreshStatus();
+                    foreach (StoreMenuEventListner store in FindObjectsOfType<StoreMenuEventListner>()) store.RefreshStatus();
                     UserPrefs.Save();
                 }
 			}
@@ -474,7 +474,7 @@ public class GameManager : SingeltonBase<GameManager>
 
 	public void AddTime(float time)
 	{
-
+		FindObjectOfType<GamePlaySpawner>().AddTime(time);
 	}
 	
     /// <summary>

@@ -30,13 +30,13 @@ public class NewEpisodeUnlocked : MonoBehaviour
 		}
 		else if (UserPrefs.currentFontEpisode == 1)
 		{
-			GameObject.FindGameObjectWithTag("CarouselMenu").GetComponent<CarouselEventListenerNew>().UnlockEpisdoe(3);
-			GameObject.FindGameObjectWithTag("CarouselMenu").GetComponent<CarouselEventListenerNew>().updateOverlay();
+			GameObject.FindGameObjectWithTag("EpisodeMenu").GetComponent<CarouselEventListenerNew>().UnlockEpisdoe(3);
+			GameObject.FindGameObjectWithTag("EpisodeMenu").GetComponent<CarouselEventListenerNew>().updateOverlay();
 		}
 		else if (UserPrefs.currentFontEpisode == 2)
 		{
-			GameObject.FindGameObjectWithTag("CarouselMenu").GetComponent<CarouselEventListenerNew>().UnlockEpisdoe(2);
-			GameObject.FindGameObjectWithTag("CarouselMenu").GetComponent<CarouselEventListenerNew>().updateOverlay();
+			GameObject.FindGameObjectWithTag("EpisodeMenu").GetComponent<CarouselEventListenerNew>().UnlockEpisdoe(2);
+			GameObject.FindGameObjectWithTag("EpisodeMenu").GetComponent<CarouselEventListenerNew>().updateOverlay();
 		}
 	}
 }

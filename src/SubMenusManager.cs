@@ -1,0 +1,144 @@
+using System.Collections.Generic;
+using UnityEngine;
+using GameState = GameManager.GameState;
+
+/// <summary>
+/// Shows the screen of each state: one base screen (main menu, level selection, vehicle menu) and
+/// at most one popup over it. Also keeps the race HUD that registers itself.
+/// </summary>
+public class SubMenusManager : SingeltonBase<SubMenusManager>
+{
+	static readonly Dictionary<GameState, string> baseScreens = new Dictionary<GameState, string>
+	{
+		{ GameState.MAINMENU, "MenusNew/MainMenu" },
+		{ GameState.LEVELSELECTIONMENU, "MenusNew/LevelSelectionMenu" },
+		{ GameState.EPISODEMENU, "MenusNew/LevelSelectionMenu" },
+		{ GameState.VEHICLESELECTIONMENU, "MenusNew/VehicleSelectionMenu" },
+	};
+
+	static readonly Dictionary<GameState, string> popups = new Dictionary<GameState, string>
+	{
+		{ GameState.STORE, "Store" },
+		{ GameState.LEVELSETTINGS, "Settings" },
+		{ GameState.DAILYREWARD, "DailyReward" },
+		{ GameState.UNLOCKMODES, "UnlockModes" },
+		{ GameState.UNLOCKALL, "UnlockAll" },
+		{ GameState.UNLOCKALLLEVELS, "UnlockAllLevels" },
+		{ GameState.LOCKEDLEVELUNLOCK, "UnlockLevel" },
+		{ GameState.LEVELNOTUNLOCKED, "LevelLocked" },
+		{ GameState.EPISODELOCKED, "EpisodeLocked" },
+		{ GameState.NEWEPISODEUNLOCKED, "NewEpisodeUnlocked" },
+		{ GameState.NEWVEHICLEUNLOCKED, "NewVehicleUnlocked" },
+		{ GameState.OUTOFCOINS, "OutOfCoins" },
+		{ GameState.OUTOFCOINSENGINEUPGRADE, "BuyCoins" },
+		{ GameState.OUTOFCOINSSTEERINGUPGRADE, "BuyCoins" },
+		{ GameState.OUTOFCOINSBRAKESUPGRADE, "BuyCoins" },
+		{ GameState.VEHICLEUNLOCK, "UpgradeConfirmation" },
+		{ GameState.CONFIRMENGINEUPGRADE, "UpgradeConfirmation" },
+		{ GameState.CONFIRMSTEERINGUPGRADE, "UpgradeConfirmation" },
+		{ GameState.CONFIRMBRAKESUPGRADE, "UpgradeConfirmation" },
+		{ GameState.PAUSED, "Pause" },
+		{ GameState.CRASHED, "LevelCrash" },
+		{ GameState.LEVELCOMPLETE, "LevelComplete" },
+		{ GameState.LEVELOUTOFTIME, "OutOfTime" },
+		{ GameState.LEVELSKIP, "SkipLevel" },
+		{ GameState.LEVELENJOY, "LevelEnjoy" },
+		{ GameState.RATEUS, "RateUs" },
+		{ GameState.TWEETDAILOG, "TweetDialog" },
+	};
+
+	GameObject baseScreen;
+	string baseScreenPath;
+	GameObject popup;
+	GameState popupState;
+	GameObject hud;
+
+	// State of the base screen shown last (MenuManager steps on from it).
+	public GameState CurrentMenu { get; private set; }
+
+	/// <summary>
+	/// A base screen replaces the other one and closes the popup; a popup replaces the popup and
+	/// leaves the base screen; GAMEPLAY closes the popup. A screen already shown stays, and any
+	/// other state changes nothing.
+	/// </summary>
+	public void SwitchMenu(GameState state)
+	{
+		string path;
+		if (baseScreens.TryGetValue(state, out path))
+		{
+			ClosePopup();
+			CurrentMenu = state;
+			if (baseScreen == null || baseScreenPath != path)
+			{
+				if (baseScreen)
+				{
+					Destroy(baseScreen);
+				}
+				baseScreen = Instantiate(Resources.Load(path)) as GameObject;
+				baseScreenPath = path;
+			}
+		}
+		else if (popups.TryGetValue(state, out path))
+		{
+			if (popup == null || popupState != state)
+			{
+				ClosePopup();
+				popup = Instantiate(Resources.Load("MenusNew/SubMenusNew/" + path)) as GameObject;
+				popupState = state;
+			}
+		}
+		else if (state == GameState.GAMEPLAY)
+		{
+			ClosePopup();
+		}
+	}
+
+	void ClosePopup()
+	{
+		if (popup)
+		{
+			Destroy(popup);
+		}
+	}
+
+	/// <summary>
+	/// Shows the current popup's child named "Background", when it has one.
+	/// </summary>
+	public void EnableBackground()
+	{
+		Transform background = popup.transform.FindChild("Background");
+		if (background)
+		{
+			background.gameObject.SetActive(true);
+		}
+	}
+
+	public void SetHud(GameObject hudObject)
+	{
+		hud = hudObject;
+	}
+
+	public void DisableHud()
+	{
+		if (hud)
+		{
+			hud.SetActive(false);
+		}
+	}
+
+	public void EnableHud()
+	{
+		if (hud)
+		{
+			hud.SetActive(true);
+		}
+	}
+
+	public void DestroyHud()
+	{
+		if (hud)
+		{
+			Destroy(hud);
+		}
+	}
+}
