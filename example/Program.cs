@@ -18,7 +18,7 @@ static class Program
 	static void Main()
 	{
 		string data = Environment.GetEnvironmentVariable("GAME_DATA_PATH") ?? Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "derby-game");
-		Application.logMessageReceived += (text, stack, type) => log.Add(type == LogType.Log ? text : type + ": " + text);
+		Application.logMessageReceived += (text, stack, type) => log.Add(type == LogType.Log ? text : type + ": " + text + (type == LogType.Exception ? " " + stack.Trim().Split('\n')[0] : ""));
 		Host.Reset(data);
 		Host.LoadScene("MenusScene");
 		Host.Run(0.5f);

@@ -120,6 +120,7 @@ public class GameManager : SingeltonBase<GameManager>
         {
             GAManager.Instance.LogDesignEvent("GameLaunch:Splash");
             UserPrefs.isAppFirstLaunch = false;
+            UserPrefs.Save();
         }
     }
   public  GameState GetCurrentGameState()

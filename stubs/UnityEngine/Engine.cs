@@ -135,6 +135,7 @@ namespace UnityEngine
 			if (m == null && allowArgument && (m = FindMethod(mb.GetType(), name, 1)) != null)
 			{
 				ParameterInfo p = m.GetParameters()[0];
+				if (arg is IConvertible && !p.ParameterType.IsInstanceOfType(arg)) arg = Convert.ChangeType(arg, p.ParameterType);
 				args = new[] { arg ?? (p.ParameterType.IsValueType ? Activator.CreateInstance(p.ParameterType) : null) };
 			}
 			if (m == null) return false;

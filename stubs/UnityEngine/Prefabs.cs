@@ -1,7 +1,7 @@
 // Stand-in for Unity's prefab and scene assets: builds objects from the plain JSON files under Resources/ and
 // Scenes/ ({"name", "tag", "active", "components": {"Type": {fields}}, "children": [...]}). A string for an
-// Object-typed field names a descendant; every Object-typed field left null is wired to a blank child named
-// after the field, as the editor's saved references would be. Unity is not on these machines.
+// Object-typed field names a descendant; every Object-typed field left null is wired to the descendant named
+// after the field, else to a blank child of that name, as the editor's saved references would be. Unity is not on these machines.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -21,6 +21,7 @@ namespace UnityEngine
 			public readonly List<GameObject> roots = new List<GameObject>();
 			public readonly List<(GameObject context, string name, Type type, Action<object> assign)> references = new List<(GameObject, string, Type, Action<object>)>();
 			public readonly List<Component> built = new List<Component>();
+			public readonly HashSet<(object, string)> nulls = new HashSet<(object, string)>();
 		}
 
 		internal static GameObject LoadPrefab(string json, string name)
@@ -89,7 +90,7 @@ namespace UnityEngine
 				if (found == null) Debug.LogError("Prefab: '" + r.context.name + "' names no '" + r.name + "' holding " + r.type.Name);
 				r.assign(found);
 			}
-			foreach (Component c in build.built.ToList()) Wire(c, c.gameObject, 0);
+			foreach (Component c in build.built.ToList()) Wire(c, c.gameObject, 0, build.nulls);
 		}
 
 		static object Resolve(string name, Type type, GameObject context, Builder build)
@@ -116,6 +117,7 @@ namespace UnityEngine
 			{
 				FieldInfo field = null;
 				for (Type t = target.GetType(); t != null && field == null; t = t.BaseType) field = t.GetField(p.Name, Fields | BindingFlags.DeclaredOnly);
+				if (p.Value.ValueKind == JsonValueKind.Null) build.nulls.Add((target, p.Name));
 				if (field != null) { Set(field.FieldType, p.Value, context, build, v => field.SetValue(target, v), p.Name); continue; }
 				PropertyInfo property = target.GetType().GetProperty(p.Name);
 				if (property != null && property.CanWrite) Set(property.PropertyType, p.Value, context, build, v => property.SetValue(target, v), p.Name);
@@ -177,7 +179,7 @@ namespace UnityEngine
 				object made = Activator.CreateInstance(type);
 				Fill(made, value, context, build);
 				assign(made);
-				if (!type.IsValueType) Wire(made, context, 1);
+				if (!type.IsValueType) Wire(made, context, 1, build.nulls);
 			}
 		}
 
@@ -198,8 +200,9 @@ namespace UnityEngine
 			return c;
 		}
 
-		/// <summary>Every public or [SerializeField] Object-typed field left null, not [HideInInspector] and not static, gets a blank child named after it.</summary>
-		static void Wire(object target, GameObject owner, int depth)
+		/// <summary>Every public or [SerializeField] Object-typed field left null, not [HideInInspector] and not static, gets the
+		/// descendant named after it, else a blank child of that name; a field the file sets to null stays null.</summary>
+		static void Wire(object target, GameObject owner, int depth, HashSet<(object, string)> nulls)
 		{
 			if (depth > 2) return;
 			for (Type t = target.GetType(); t != null && t != typeof(Object); t = t.BaseType)
@@ -207,12 +210,13 @@ namespace UnityEngine
 				{
 					if (!(f.IsPublic || f.IsDefined(typeof(SerializeField))) || f.IsDefined(typeof(HideInInspector)) || f.IsInitOnly) continue;
 					Type element = ElementOf(f.FieldType);
-					if (f.GetValue(target) != null) continue;
+					if (f.GetValue(target) != null || nulls.Contains((target, f.Name))) continue;
 					if (IsObject(f.FieldType))
 					{
-						object blank = Blank(f.FieldType, owner, f.Name, null);
+						GameObject named = World.Tree(owner).FirstOrDefault(g => g.name == f.Name);
+						object blank = named != null && f.FieldType == typeof(GameObject) ? named : (object)named?.GetComponent(f.FieldType) ?? Blank(f.FieldType, owner, f.Name, null);
 						f.SetValue(target, blank);
-						if (blank is Component c) Wire(c, c.gameObject, depth + 1);
+						if (blank is Component c) Wire(c, c.gameObject, depth + 1, nulls);
 					}
 					else if (element != null && (IsObject(element) || element.IsDefined(typeof(SerializableAttribute))))
 						f.SetValue(target, Collection(f.FieldType, Array.CreateInstance(element, 0)));
