@@ -37,6 +37,7 @@ public class GeneralPopup : MonoBehaviour
 		{
 			UserPrefs.episodeUnlockArray[1] = true;
 			UserPrefs.totalCoins-=10000;
+			UserPrefs.Save();
 			Resources.UnloadUnusedAssets();
             
             GameManager.Instance.ChangeState(GameManager.SoundState.BUTTONCLICKSOUND,GameManager.Instance.GetPreviousGameState());
