@@ -46,7 +46,7 @@ static class Program
 			? UnityEngine.Object.FindObjectsOfType<MonoBehaviour>().Where(b => b.GetType().Name == target[0]).Select(b => b.gameObject).FirstOrDefault()
 			: GameObject.Find(words[0]);
 		if (holder == null) { Console.WriteLine("  (nothing active answers to " + words[0] + ")"); return; }
-		holder.SendMessage(target.Length == 2 ? target[1] : "OnClick", Argument(arg));
+		Host.Send(holder, target.Length == 2 ? target[1] : "OnClick", Argument(arg));
 	}
 
 	static object Argument(string arg)

@@ -49,16 +49,17 @@ public class SubMenusManager : SingeltonBase<SubMenusManager>
 
 	GameObject baseScreen;
 	string baseScreenPath;
-	GameObject popup;
-	GameState popupState;
+	// Open popups, the top one last: a popup opened over another hides it until the state comes
+	// back to it, so the one below is not built (and does not pay out) a second time.
+	readonly List<KeyValuePair<GameState, GameObject>> openPopups = new List<KeyValuePair<GameState, GameObject>>();
 	GameObject hud;
 
 	// State of the base screen shown last (MenuManager steps on from it).
 	public GameState CurrentMenu { get; private set; }
 
 	/// <summary>
-	/// A base screen replaces the other one and closes the popup; a popup replaces the popup and
-	/// leaves the base screen; GAMEPLAY closes the popup. A screen already shown stays, and any
+	/// A base screen replaces the other one and closes the popups; a popup goes over the popup and
+	/// leaves the base screen; GAMEPLAY closes the popups. A screen already shown stays, and any
 	/// other state changes nothing.
 	/// </summary>
 	public void SwitchMenu(GameState state)
@@ -80,11 +81,20 @@ public class SubMenusManager : SingeltonBase<SubMenusManager>
 		}
 		else if (popups.TryGetValue(state, out path))
 		{
-			if (popup == null || popupState != state)
+			openPopups.RemoveAll(p => p.Value == null);
+			int shown = openPopups.FindLastIndex(p => p.Key == state);
+			if (shown >= 0)
 			{
-				ClosePopup();
-				popup = Instantiate(Resources.Load("MenusNew/SubMenusNew/" + path)) as GameObject;
-				popupState = state;
+				ClosePopup(shown + 1);
+				openPopups[shown].Value.SetActive(true);
+			}
+			else
+			{
+				if (openPopups.Count > 0)
+				{
+					openPopups[openPopups.Count - 1].Value.SetActive(false);
+				}
+				openPopups.Add(new KeyValuePair<GameState, GameObject>(state, Instantiate(Resources.Load("MenusNew/SubMenusNew/" + path)) as GameObject));
 			}
 		}
 		else if (state == GameState.GAMEPLAY)
@@ -93,11 +103,13 @@ public class SubMenusManager : SingeltonBase<SubMenusManager>
 		}
 	}
 
-	void ClosePopup()
+	// Closes the popups from the given place up.
+	void ClosePopup(int from = 0)
 	{
-		if (popup)
+		for (int i = openPopups.Count - 1; i >= from; i--)
 		{
-			Destroy(popup);
+			Destroy(openPopups[i].Value);
+			openPopups.RemoveAt(i);
 		}
 	}
 
@@ -106,7 +118,7 @@ public class SubMenusManager : SingeltonBase<SubMenusManager>
 	/// </summary>
 	public void EnableBackground()
 	{
-		Transform background = popup.transform.FindChild("Background");
+		Transform background = openPopups[openPopups.Count - 1].Value.transform.FindChild("Background");
 		if (background)
 		{
 			background.gameObject.SetActive(true);

@@ -40,14 +40,14 @@ public abstract class GameTest
 	{
 		T holder = Open<T>();
 		Assert.True(holder != null, typeof(T).Name + " is not open");
-		holder.SendMessage(method, arg);
+		Host.Send(holder.gameObject, method, arg);
 		Host.Run(0.2f);
 	}
 
 	/// <summary>Taps the active object of that name (NGUI's OnClick), then runs a few frames.</summary>
 	protected static void Click(string name)
 	{
-		GameObject.Find(name).SendMessage("OnClick");
+		Host.Send(GameObject.Find(name), "OnClick");
 		Host.Run(0.2f);
 	}
 
@@ -58,6 +58,6 @@ public abstract class GameTest
 
 	protected void NoErrors()
 	{
-		Assert.Empty(log.Where(l => l.StartsWith("Exception")));
+		Assert.DoesNotContain(log, l => l.StartsWith("Exception"));
 	}
 }

@@ -54,6 +54,13 @@ namespace UnityEngine
 		}
 
 		public static void Frame() { World.Frame(); }
+
+		/// <summary>A tap: NGUI hands it to the button during a frame's Update, and that frame then ends (Destroy, scene load).</summary>
+		public static void Send(GameObject target, string methodName, object value = null)
+		{
+			target.SendMessage(methodName, value);
+			World.EndOfFrame();
+		}
 	}
 
 	internal static class World
@@ -245,7 +252,7 @@ namespace UnityEngine
 			destroys.Add((target, Time.time + t));
 		}
 
-		static void EndOfFrame()
+		internal static void EndOfFrame()
 		{
 			foreach (var d in destroys.Where(d => d.at <= Time.time).ToList())
 			{
