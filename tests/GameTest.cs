@@ -9,19 +9,23 @@ using Xunit;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 /// <summary>Each test starts from an empty world with PlayerPrefs in a fresh folder, then loads MenusScene as the program does.</summary>
-public abstract class GameTest
+public abstract class GameTest : IDisposable
 {
 	protected readonly List<string> log = new List<string>();
 	readonly string dataPath = Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
 
 	protected GameTest()
 	{
-		Application.logMessageReceived += (text, stack, type) => log.Add(type + ": " + text);
+		Application.logMessageReceived += Record;
 		Advertisement.isReady = true;
 		Advertisement.resultForTests = ShowResult.Finished;
 		InAppBilling.ResetForTest();
 		Launch();
 	}
+
+	void Record(string text, string stack, LogType type) { log.Add(type + ": " + text); }
+
+	public void Dispose() { Application.logMessageReceived -= Record; }
 
 	/// <summary>A start of the program: the world emptied, PlayerPrefs read back from the same folder, MenusScene loaded.</summary>
 	protected void Launch()
