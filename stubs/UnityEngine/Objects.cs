@@ -32,8 +32,7 @@ namespace UnityEngine
 		public static Object Instantiate(Object original) { return World.Instantiate(original); }
 		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
 		{
-			Object copy = World.Instantiate(original, position, rotation);
-			return copy;
+			return World.Instantiate(original, position, rotation);
 		}
 		public static T Instantiate<T>(T original) where T : Object { return (T)World.Instantiate(original); }
 
@@ -50,7 +49,7 @@ namespace UnityEngine
 		internal readonly List<Component> components = new List<Component>();
 		internal readonly List<GameObject> children = new List<GameObject>();
 		internal GameObject parentObject;
-		internal bool live, keep, isPrefab, activeFlag = true;
+		internal bool live, keep, activeFlag = true;
 		internal object prefabNode;
 		public string tag = "Untagged";
 
@@ -80,7 +79,6 @@ namespace UnityEngine
 		{
 			Component c = (Component)Activator.CreateInstance(type, true);
 			c.owner = this;
-			c.name = name;
 			components.Add(c);
 			if (live) World.Refresh(this);
 			return c;

@@ -27,7 +27,7 @@ namespace UnityEngine
 		internal static GameObject LoadPrefab(string json, string name)
 		{
 			JsonElement node = JsonDocument.Parse(json).RootElement.Clone();
-			return new GameObject(node.TryGetProperty("name", out JsonElement n) ? n.GetString() : name, false) { isPrefab = true, prefabNode = node };
+			return new GameObject(node.TryGetProperty("name", out JsonElement n) ? n.GetString() : name, false) { prefabNode = node };
 		}
 
 		internal static GameObject Build(object prefabNode, string name, GameObject parent)
