@@ -81,7 +81,6 @@ public class SoundManager : SingeltonBase<SoundManager>
 
 	public void PlayVehicleSound()
 	{
-		vehicleEngineSoundSource.volume = 1f;
 		if (!vehicleEngineSoundSource.isPlaying)
 		{
 			vehicleEngineSoundSource.Play();

@@ -1,3 +1,4 @@
+using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using GameState = GameManager.GameState;
@@ -78,6 +79,10 @@ public class SubMenusManager : SingeltonBase<SubMenusManager>
 				baseScreen = Instantiate(Resources.Load(path)) as GameObject;
 				baseScreenPath = path;
 			}
+			else
+			{
+				StartCoroutine(RebuildIfDestroyed(path));
+			}
 		}
 		else if (popups.TryGetValue(state, out path))
 		{
@@ -100,6 +105,17 @@ public class SubMenusManager : SingeltonBase<SubMenusManager>
 		else if (state == GameState.GAMEPLAY)
 		{
 			ClosePopup();
+		}
+	}
+
+	// A listener may destroy the shown screen before entering its state again, to have it built
+	// anew under the popup it opens next; the screen is gone only at the end of the frame.
+	IEnumerator RebuildIfDestroyed(string path)
+	{
+		yield return null;
+		if (baseScreen == null && baseScreenPath == path)
+		{
+			baseScreen = Instantiate(Resources.Load(path)) as GameObject;
 		}
 	}
 
@@ -138,9 +154,10 @@ public class SubMenusManager : SingeltonBase<SubMenusManager>
 		}
 	}
 
+	// The HUD stays hidden while a popup is still shown over it (a popup closed over another).
 	public void EnableHud()
 	{
-		if (hud)
+		if (hud && !openPopups.Exists(p => p.Value && p.Value.activeSelf))
 		{
 			hud.SetActive(true);
 		}

@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using UnityEngine.Advertisements;
 
 /// <summary>
@@ -16,8 +17,21 @@ public static class UnityAdsHelper
 		}
 		else
 		{
-			GameManager.Instance.UpdateUnityAdStatus(GameManager.UnityAdStatus.FAILED);
+			Report(GameManager.UnityAdStatus.FAILED);
 		}
+	}
+
+	// The result, a refusal included, reaches the game on the next frame, as the ads SDK reports it
+	// after ShowAd returns: the caller has closed its own popup by then.
+	static void Report(GameManager.UnityAdStatus status)
+	{
+		GameManager.Instance.StartCoroutine(ReportLater(status));
+	}
+
+	static IEnumerator ReportLater(GameManager.UnityAdStatus status)
+	{
+		yield return null;
+		GameManager.Instance.UpdateUnityAdStatus(status);
 	}
 
 	static void HandleShowResult(ShowResult result)
@@ -28,13 +42,13 @@ public static class UnityAdsHelper
 				// The time of the last watched video gates the next rewarded one.
 				UserPrefs.adLastTime = DateTime.Now.ToBinary().ToString();
 				UserPrefs.Save();
-				GameManager.Instance.UpdateUnityAdStatus(GameManager.UnityAdStatus.FINISHED);
+				Report(GameManager.UnityAdStatus.FINISHED);
 				break;
 			case ShowResult.Skipped:
-				GameManager.Instance.UpdateUnityAdStatus(GameManager.UnityAdStatus.SKIPPED);
+				Report(GameManager.UnityAdStatus.SKIPPED);
 				break;
 			case ShowResult.Failed:
-				GameManager.Instance.UpdateUnityAdStatus(GameManager.UnityAdStatus.FAILED);
+				Report(GameManager.UnityAdStatus.FAILED);
 				break;
 		}
 	}

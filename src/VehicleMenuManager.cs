@@ -90,6 +90,11 @@ public class VehicleMenuManager : MonoBehaviour
 
 	public void OnClickBuyVehicle()
 	{
+		// The buy button is on the panel, hidden once every truck is owned.
+		if (!buyTruckPanel.activeSelf)
+		{
+			return;
+		}
 		int price = Constants.coinsperVehicle[UserPrefs.nextVehicle];
 		Offer(price, "Buy this truck for " + price + " coins?", GameManager.GameState.VEHICLEUNLOCK, GameManager.GameState.OUTOFCOINS);
 	}

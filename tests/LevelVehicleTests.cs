@@ -179,10 +179,23 @@ public class LevelVehicleTests : GameTest
 		Tap<VehicleMenuManager>("OnClickSteeringUpgrade");
 		Tap<LevelBuyCoinListener>("YesBtnOnBuyCoinClicked");
 		Assert.Equal(GameState.STORE, State);
+		Assert.NotNull(Open<VehicleMenuManager>());
 		Tap<StoreMenuEventListner>("BackBtn");
 		Assert.Equal(GameState.VEHICLESELECTIONMENU, State);
 		Assert.Equal(0, UserPrefs.steeringUpgradeLevel);
 		NoErrors();
+
+		UserPrefs.totalCoins = 40000; // the last two trucks, then nothing is left to buy
+		UserPrefs.vehicleUnlockArray[3] = true;
+		Tap<VehicleMenuManager>("OnClickBuyVehicle");
+		Tap<VehicleUpgradeConfirmationListener>("YesClicked");
+		Tap<VehicleMenuManager>("OnClickBuyVehicle");
+		Tap<VehicleUpgradeConfirmationListener>("YesClicked");
+		Assert.Equal(19000, UserPrefs.totalCoins);
+		Assert.Null(Label("truckPriceLabel"));
+		Tap<VehicleMenuManager>("OnClickBuyVehicle");
+		Assert.Equal(GameState.VEHICLESELECTIONMENU, State);
+		Assert.Equal(19000, UserPrefs.totalCoins);
 
 		Tap<VehicleMenuManager>("Play");
 		Assert.Equal(GameState.LOADING, State);

@@ -185,6 +185,7 @@ public class RaceTests : GameTest
 		H("onClickPauseButton");
 		P("onClickExit");
 		Assert.Equal(GS.MAINMENU, State);
+		Assert.Equal(0f, SoundManager.Instance.vehicleEngineSoundSource.volume);
 		Assert.Equal("MenusScene", Application.loadedLevelName);
 		Assert.NotNull(Open<MainMenuEventListner>());
 		Assert.Single(log, l => l.EndsWith("showing an interstitial ad"));
@@ -273,13 +274,17 @@ public class RaceTests : GameTest
 		Crash("btnSkipClicked");
 		Assert.Equal("500", Label("coinslbl"));
 		Skip("onClickNo");
+		Assert.Null(Hud);
 		Crash("btnRevive");
 		Assert.Equal(GS.GAMEPLAY, State);
 		Assert.NotNull(Hud);
 		Assert.Equal(spawn, Truck.transform.position);
 		Open<GamePlaySpawner>().LevelFail();
 		Host.Run(0.2f);
+		Crash("btnRevive");
 		Assert.Equal(GS.CRASHED, State);
+		Assert.NotNull(Open<PurchaseSuccessfullEventListner>());
+		Assert.Null(Hud);
 		Crash("bttnRetry");
 		Host.Run(4f);
 		Assert.Equal(GS.GAMEPLAY, State);
