@@ -17,7 +17,6 @@ public abstract class GameTest : IDisposable
 	protected GameTest()
 	{
 		Application.logMessageReceived += Record;
-		Advertisement.isReady = true;
 		Advertisement.resultForTests = ShowResult.Finished;
 		InAppBilling.ResetForTest();
 		Launch();
@@ -25,7 +24,11 @@ public abstract class GameTest : IDisposable
 
 	void Record(string text, string stack, LogType type) { log.Add(type + ": " + text); }
 
-	public void Dispose() { Application.logMessageReceived -= Record; }
+	public void Dispose()
+	{
+		Application.logMessageReceived -= Record;
+		if (Directory.Exists(dataPath)) Directory.Delete(dataPath, true);
+	}
 
 	/// <summary>A start of the program: the world emptied, PlayerPrefs read back from the same folder, MenusScene loaded.</summary>
 	protected void Launch()

@@ -1,4 +1,3 @@
-using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -125,20 +124,9 @@ public class LevelVehicleTests : GameTest
 		Assert.Equal(2500, UserPrefs.totalCoins);
 		Assert.False(Open<CarouselEventListenerNew>().overlay.activeSelf);
 		NoErrors();
-	}
 
-	// GeneralPopup.OnClickBuy took the coins and unlocked the episode without saving: both were lost on a restart.
-	[Fact]
-	public void BoughtEpisodeIsStillThereAfterARestart()
-	{
-		UserPrefs.totalCoins = 10000;
-		ToLevelSelection();
-		Tap<CarouselEventListenerNew>("TurnLeft");
-		Tap<CarouselEventListenerNew>("OnClickEpisode");
-		Tap<GeneralPopup>("OnClickBuy");
-
-		Launch();
-		Assert.Equal(0, UserPrefs.totalCoins);
+		Launch(); // the bought episode is kept
+		Assert.Equal(2500, UserPrefs.totalCoins);
 		Assert.True(UserPrefs.episodeUnlockArray[1]);
 	}
 
@@ -183,7 +171,6 @@ public class LevelVehicleTests : GameTest
 		Tap<StoreMenuEventListner>("BackBtn");
 		Assert.Equal(GameState.VEHICLESELECTIONMENU, State);
 		Assert.Equal(0, UserPrefs.steeringUpgradeLevel);
-		NoErrors();
 
 		UserPrefs.totalCoins = 40000; // the last two trucks, then nothing is left to buy
 		UserPrefs.vehicleUnlockArray[3] = true;
@@ -199,10 +186,8 @@ public class LevelVehicleTests : GameTest
 
 		Tap<VehicleMenuManager>("Play");
 		Assert.Equal(GameState.LOADING, State);
-		if (File.Exists(Path.Combine(System.AppContext.BaseDirectory, "Resources", "MenusNew", "Loading.json")))
-		{
-			Assert.NotNull(Open<LoadingMenuEventListner>());
-		}
+		Assert.NotNull(Open<LoadingMenuEventListner>());
+		NoErrors();
 	}
 
 	[Fact]
@@ -232,15 +217,9 @@ public class LevelVehicleTests : GameTest
 		Assert.NotNull(Open<VehicleMenuManager>());
 		Assert.Null(Open<LevelOutOfCoins>());
 		Assert.Equal(1000, UserPrefs.totalCoins);
-		NoErrors();
-	}
 
-	// From the episode popup, the out-of-coins store button went to the store with OUTOFCOINS as the previous state:
-	// Back reopened out-of-coins, whose No reopened the store, with no way back to level selection.
-	[Fact]
-	public void StoreFromEpisodeOutOfCoinsGoesBackToLevelSelection()
-	{
-		ToLevelSelection();
+		// From the episode popup the store goes back to level selection, not to out-of-coins.
+		Tap<VehicleMenuManager>("Back");
 		Tap<CarouselEventListenerNew>("TurnLeft");
 		Tap<CarouselEventListenerNew>("OnClickEpisode");
 		Tap<GeneralPopup>("OnClickBuy");
@@ -250,5 +229,6 @@ public class LevelVehicleTests : GameTest
 		Assert.Equal(GameState.LEVELSELECTIONMENU, State);
 		Assert.Null(Open<LevelOutOfCoins>());
 		Assert.NotNull(Open<LevelSelectionMenuManager>());
+		NoErrors();
 	}
 }

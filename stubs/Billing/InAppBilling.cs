@@ -16,7 +16,6 @@ public static class InAppBilling
 	// onResult(success, purchaseData, signature)
 	public static void Purchase(string productId, Action<bool, string, string> onResult)
 	{
-		Debug.Log("InAppBilling: purchase " + productId);
 		bool success = payNext;
 		string data = success ? nextPurchaseData : null;
 		string signature = success ? nextSignature : null;

@@ -6,8 +6,6 @@ namespace GameAnalyticsSDK
 {
 	public enum GAProgressionStatus
 	{
-		Undefined,
-		Start,
 		Complete,
 		Fail
 	}

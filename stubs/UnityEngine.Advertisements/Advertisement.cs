@@ -1,7 +1,6 @@
 // Stand-in for Unity Ads (namespace UnityEngine.Advertisements). Not Unity's code: no ad is
 // shown, each request is logged with Debug.Log. A rewarded ad (one shown with ShowOptions)
-// reports its result at once: Finished, unless a test set resultForTests. isReady lets a test
-// make ads unavailable.
+// reports its result at once: Finished, unless a test set resultForTests.
 using System;
 
 namespace UnityEngine.Advertisements
@@ -20,17 +19,11 @@ namespace UnityEngine.Advertisements
 
 	public static class Advertisement
 	{
-		public static bool isReady = true;
 		public static ShowResult resultForTests = ShowResult.Finished;
-
-		public static bool IsReady()
-		{
-			return isReady;
-		}
 
 		public static bool IsReady(string placementId)
 		{
-			return isReady;
+			return true;
 		}
 
 		public static void Show()

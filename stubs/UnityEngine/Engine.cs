@@ -13,8 +13,7 @@ namespace UnityEngine
 	public sealed class Coroutine
 	{
 		internal MonoBehaviour owner;
-		internal string methodName;
-		internal readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
+		internal IEnumerator routine;
 		internal object waitFor;
 		internal int resumeFrame;
 		internal bool stopped, done;
@@ -29,14 +28,12 @@ namespace UnityEngine
 	public class AsyncOperation
 	{
 		public bool isDone { get; internal set; }
-		public float progress { get { return isDone ? 1f : 0f; } }
 	}
 
 	/// <summary>The stand-in's own frame driver: what the engine's main loop does, run by the example or a test.</summary>
 	public static class Host
 	{
 		public const float FrameTime = 1f / 30f;
-		public static bool LogToConsole;
 
 		/// <summary>Empties the world (no messages), resets time, input and sound, and keeps PlayerPrefs in the given folder.</summary>
 		public static void Reset(string persistentDataPath)
@@ -186,25 +183,18 @@ namespace UnityEngine
 		}
 
 		internal static void Invoke(MonoBehaviour owner, string method, float time) { invokes.Add((owner, method, Time.time + time)); }
-		internal static void CancelInvoke(MonoBehaviour owner, string method) { invokes.RemoveAll(i => i.owner == owner && (method == null || i.method == method)); }
 
-		internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine, string methodName)
+		internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine)
 		{
 			if (!owner.gameObject.activeInHierarchy)
 			{
 				Debug.LogError("Coroutine couldn't be started because the the game object '" + owner.name + "' is inactive!");
 				return null;
 			}
-			Coroutine c = new Coroutine { owner = owner, methodName = methodName };
-			c.stack.Push(routine);
+			Coroutine c = new Coroutine { owner = owner, routine = routine };
 			coroutines.Add(c);
 			Step(c);
 			return c;
-		}
-
-		internal static void StopCoroutines(MonoBehaviour owner, string methodName)
-		{
-			foreach (Coroutine c in coroutines.Where(c => c.owner == owner && (methodName == null || c.methodName == methodName))) c.stopped = true;
 		}
 
 		static bool Waiting(Coroutine c)
@@ -213,7 +203,6 @@ namespace UnityEngine
 			{
 				case float until: return Time.time < until;
 				case AsyncOperation op: return !op.isDone;
-				case Coroutine other: return !other.done && !other.stopped;
 				default: return frame < c.resumeFrame;
 			}
 		}
@@ -227,22 +216,15 @@ namespace UnityEngine
 
 		static void Step(Coroutine c)
 		{
-			while (c.stack.Count > 0 && !c.stopped)
-			{
-				IEnumerator top = c.stack.Peek();
-				bool more;
-				try { more = top.MoveNext(); }
-				catch (Exception e) { Debug.LogException(e); c.done = true; return; }
-				if (!more) { c.stack.Pop(); continue; }
-				object y = top.Current;
-				c.waitFor = null;
-				c.resumeFrame = frame + 1;
-				if (y is WaitForSeconds w) c.waitFor = Time.time + w.seconds;
-				else if (y is AsyncOperation || y is Coroutine) c.waitFor = y;
-				else if (y is IEnumerator nested) { c.stack.Push(nested); continue; }
-				return;
-			}
-			c.done = true;
+			bool more;
+			try { more = c.routine.MoveNext(); }
+			catch (Exception e) { Debug.LogException(e); more = false; }
+			if (!more) { c.done = true; return; }
+			object y = c.routine.Current;
+			c.waitFor = null;
+			c.resumeFrame = frame + 1;
+			if (y is WaitForSeconds w) c.waitFor = Time.time + w.seconds;
+			else if (y is AsyncOperation) c.waitFor = y;
 		}
 
 		internal static void Destroy(Object target, float t)

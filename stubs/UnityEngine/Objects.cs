@@ -34,7 +34,6 @@ namespace UnityEngine
 		{
 			return World.Instantiate(original, position, rotation);
 		}
-		public static T Instantiate<T>(T original) where T : Object { return (T)World.Instantiate(original); }
 
 		public static T FindObjectOfType<T>() where T : Object { return FindObjectsOfType<T>().FirstOrDefault(); }
 		public static T[] FindObjectsOfType<T>() where T : Object
@@ -106,7 +105,6 @@ namespace UnityEngine
 		public static GameObject Find(string name) { return World.Active().FirstOrDefault(g => g.name == name); }
 		public static GameObject FindWithTag(string tag) { return FindGameObjectWithTag(tag); }
 		public static GameObject FindGameObjectWithTag(string tag) { return World.Active().FirstOrDefault(g => g.tag == tag); }
-		public static GameObject[] FindGameObjectsWithTag(string tag) { return World.Active().Where(g => g.tag == tag).ToArray(); }
 	}
 
 	public class Component : Object
@@ -120,12 +118,10 @@ namespace UnityEngine
 		public override string name { get { return owner == null ? base.name : owner.name; } set { if (owner == null) base.name = value; else owner.name = value; } }
 
 		public T GetComponent<T>() { return owner.GetComponent<T>(); }
-		public Component GetComponent(Type type) { return owner.GetComponent(type); }
 		public T[] GetComponents<T>() { return owner.GetComponents<T>(); }
 		public T GetComponentInChildren<T>(bool includeInactive = false) { return owner.GetComponentInChildren<T>(includeInactive); }
 		public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return owner.GetComponentsInChildren<T>(includeInactive); }
 		public bool CompareTag(string value) { return owner.CompareTag(value); }
-		public void SendMessage(string methodName, object value = null) { owner.SendMessage(methodName, value); }
 
 		internal virtual bool IsEnabled { get { return true; } }
 	}
@@ -146,20 +142,16 @@ namespace UnityEngine
 	{
 		public static void print(object message) { Debug.Log(message); }
 
-		public Coroutine StartCoroutine(IEnumerator routine) { return World.StartCoroutine(this, routine, null); }
+		public Coroutine StartCoroutine(IEnumerator routine) { return World.StartCoroutine(this, routine); }
 		public Coroutine StartCoroutine(string methodName)
 		{
 			var method = World.FindMethod(GetType(), methodName, 0);
 			if (method == null) { Debug.LogError("Coroutine '" + methodName + "' couldn't be started!"); return null; }
-			return World.StartCoroutine(this, (IEnumerator)method.Invoke(this, null), methodName);
+			return World.StartCoroutine(this, (IEnumerator)method.Invoke(this, null));
 		}
 		public void StopCoroutine(Coroutine routine) { if (routine != null) routine.stopped = true; }
-		public void StopCoroutine(string methodName) { World.StopCoroutines(this, methodName); }
-		public void StopAllCoroutines() { World.StopCoroutines(this, null); }
 
 		public void Invoke(string methodName, float time) { World.Invoke(this, methodName, time); }
-		public void CancelInvoke() { World.CancelInvoke(this, null); }
-		public void CancelInvoke(string methodName) { World.CancelInvoke(this, methodName); }
 	}
 
 	public class Transform : Component
@@ -201,7 +193,6 @@ namespace UnityEngine
 		public Vector3 TransformDirection(Vector3 direction) { return rotation * direction; }
 
 		public int childCount { get { return owner.children.Count; } }
-		public Transform GetChild(int index) { return owner.children[index].transform; }
 		public Transform FindChild(string name) { return Find(name); }
 		public Transform Find(string name)
 		{

@@ -13,15 +13,13 @@ namespace UnityEngine
 	{
 		public static float time { get; private set; }
 		public static float deltaTime { get; private set; }
-		public static float unscaledTime { get; private set; }
 		public static float unscaledDeltaTime { get; private set; }
 		public static float timeScale = 1f;
-		public static int frameCount { get { return World.frame; } }
 
-		internal static void Reset() { time = deltaTime = unscaledTime = unscaledDeltaTime = 0f; timeScale = 1f; }
+		internal static void Reset() { time = deltaTime = unscaledDeltaTime = 0f; timeScale = 1f; }
 		internal static void Advance(float dt)
 		{
-			unscaledDeltaTime = dt; unscaledTime += dt;
+			unscaledDeltaTime = dt;
 			deltaTime = dt * timeScale; time += deltaTime;
 		}
 	}
@@ -31,14 +29,12 @@ namespace UnityEngine
 	public static class Debug
 	{
 		public static void Log(object message) { Write(LogType.Log, message); }
-		public static void LogWarning(object message) { Write(LogType.Warning, message); }
 		public static void LogError(object message) { Write(LogType.Error, message); }
 		public static void LogException(Exception exception) { Write(LogType.Exception, exception.GetType().Name + ": " + exception.Message, exception.StackTrace); }
 
 		static void Write(LogType type, object message, string stackTrace = "")
 		{
 			string text = message == null ? "Null" : message.ToString();
-			if (Host.LogToConsole) Console.WriteLine(type == LogType.Log ? text : type + ": " + text);
 			Application.Report(text, stackTrace ?? "", type);
 		}
 	}
@@ -78,9 +74,7 @@ namespace UnityEngine
 		public static int GetInt(string key, int defaultValue = 0) { return values.TryGetValue(key, out JsonElement e) && e.ValueKind == JsonValueKind.Number ? (int)e.GetDouble() : defaultValue; }
 		public static float GetFloat(string key, float defaultValue = 0f) { return values.TryGetValue(key, out JsonElement e) && e.ValueKind == JsonValueKind.Number ? (float)e.GetDouble() : defaultValue; }
 		public static string GetString(string key, string defaultValue = "") { return values.TryGetValue(key, out JsonElement e) && e.ValueKind == JsonValueKind.String ? e.GetString() : defaultValue; }
-		public static bool HasKey(string key) { return values.ContainsKey(key); }
 		public static void DeleteKey(string key) { dirty |= values.Remove(key); }
-		public static void DeleteAll() { values.Clear(); dirty = true; }
 		public static void Save() { dirty = true; Flush(); }
 
 		internal static void Flush()
@@ -105,7 +99,6 @@ namespace UnityEngine
 			return loaded[path] = Prefabs.LoadPrefab(File.ReadAllText(file), Path.GetFileName(path));
 		}
 
-		public static T Load<T>(string path) where T : Object { return Load(path) as T; }
 		public static void UnloadUnusedAssets() { }
 	}
 
@@ -113,7 +106,6 @@ namespace UnityEngine
 
 	public struct Touch
 	{
-		public int fingerId;
 		public Vector2 position;
 	}
 
@@ -126,7 +118,7 @@ namespace UnityEngine
 		public static DeviceOrientation deviceOrientation = DeviceOrientation.LandscapeLeft;
 
 		public static int touchCount { get { return touches.Count; } }
-		public static Touch GetTouch(int index) { return new Touch { fingerId = index, position = touches[index] }; }
+		public static Touch GetTouch(int index) { return new Touch { position = touches[index] }; }
 		public static bool GetMouseButton(int button) { return mouseButtons[button]; }
 
 		internal static void Reset()
@@ -140,7 +132,6 @@ namespace UnityEngine
 	{
 		static readonly System.Random random = new System.Random();
 		public static int Range(int min, int max) { return max <= min ? min : random.Next(min, max); }
-		public static float Range(float min, float max) { return min + (float)random.NextDouble() * (max - min); }
 	}
 
 	public class Camera : Behaviour
@@ -160,11 +151,10 @@ namespace UnityEngine
 		public float volume = 1f;
 		public bool mute, loop;
 		public bool isPlaying { get; private set; }
-		public AudioClip lastOneShot { get; private set; }
 
 		public void Play() { isPlaying = clip != null; }
 		public void Stop() { isPlaying = false; }
-		public void PlayOneShot(AudioClip clip) { lastOneShot = clip; }
+		public void PlayOneShot(AudioClip clip) { }
 	}
 
 	public static class AudioListener

@@ -1,8 +1,8 @@
 // Stand-in for the iTween animation library. Not iTween's code: written from the game's calls.
 // MoveTo / MoveFrom add an iTween component to the target that, after "delay" seconds, moves its
-// position (localPosition when "isLocal" is true) on the given "x", "y", "z" over "time" seconds,
-// then removes itself. "ignoretimescale" uses unscaled time. "easetype" accepts linear and
-// easeInOutCubic (any other name is run as linear). Keys are matched without regard to case.
+// position (localPosition when "isLocal" is true) on the given "x", "y" over "time" seconds,
+// then removes itself. "ignoretimescale" uses unscaled time. "easetype" is linear or
+// easeInOutCubic. Keys are matched without regard to case.
 using System;
 using System.Collections;
 using UnityEngine;
@@ -20,11 +20,11 @@ public class iTween : MonoBehaviour
 	float delay;
 	float time;
 	EaseType easeType = EaseType.linear;
-	bool hasX, hasY, hasZ;
-	float x, y, z;
+	bool hasX, hasY;
+	float x, y;
 	Vector3 from;
 	Vector3 to;
-	bool started;
+	bool moving;
 	float elapsed;
 
 	public static Hashtable Hash(params object[] args)
@@ -54,7 +54,7 @@ public class iTween : MonoBehaviour
 		tween.SetPosition(tween.WithGiven(original));
 		tween.from = tween.GetPosition();
 		tween.to = original;
-		tween.started = true;
+		tween.moving = true;
 	}
 
 	static iTween Create(GameObject target, Hashtable args)
@@ -63,18 +63,11 @@ public class iTween : MonoBehaviour
 		object value;
 		if (TryGet(args, "x", out value)) { tween.hasX = true; tween.x = Convert.ToSingle(value); }
 		if (TryGet(args, "y", out value)) { tween.hasY = true; tween.y = Convert.ToSingle(value); }
-		if (TryGet(args, "z", out value)) { tween.hasZ = true; tween.z = Convert.ToSingle(value); }
 		if (TryGet(args, "time", out value)) tween.time = Convert.ToSingle(value);
 		if (TryGet(args, "delay", out value)) tween.delay = Convert.ToSingle(value);
 		if (TryGet(args, "isLocal", out value)) tween.isLocal = Convert.ToBoolean(value);
 		if (TryGet(args, "ignoretimescale", out value)) tween.ignoreTimeScale = Convert.ToBoolean(value);
-		if (TryGet(args, "easetype", out value))
-		{
-			if (value is EaseType)
-				tween.easeType = (EaseType)value;
-			else if (value is string && Enum.IsDefined(typeof(EaseType), (string)value))
-				tween.easeType = (EaseType)Enum.Parse(typeof(EaseType), (string)value);
-		}
+		if (TryGet(args, "easetype", out value)) tween.easeType = (EaseType)value;
 		return tween;
 	}
 
@@ -109,11 +102,11 @@ public class iTween : MonoBehaviour
 			delay = 0f;
 		}
 
-		if (!started)
+		if (!moving)
 		{
 			from = GetPosition();
 			to = WithGiven(from);
-			started = true;
+			moving = true;
 		}
 
 		elapsed += dt;
@@ -144,7 +137,6 @@ public class iTween : MonoBehaviour
 	{
 		if (hasX) position.x = x;
 		if (hasY) position.y = y;
-		if (hasZ) position.z = z;
 		return position;
 	}
 
