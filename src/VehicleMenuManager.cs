@@ -114,28 +114,27 @@ public class VehicleMenuManager : MonoBehaviour
 		OfferUpgrade(UserPrefs.brakesUpgradeLevel, "brakes", GameManager.GameState.CONFIRMBRAKESUPGRADE, GameManager.GameState.OUTOFCOINSBRAKESUPGRADE);
 	}
 
-	public void ApplyEngineUpgrade()
+	void ApplyUpgrade(ref int level)
 	{
-		GameManager.Instance.SubtractCoins(UpgradePrice(UserPrefs.engineUpgradeLevel));
-		UserPrefs.engineUpgradeLevel++;
+		GameManager.Instance.SubtractCoins(UpgradePrice(level));
+		level++;
 		UserPrefs.Save();
 		RefreshStatus();
+	}
+
+	public void ApplyEngineUpgrade()
+	{
+		ApplyUpgrade(ref UserPrefs.engineUpgradeLevel);
 	}
 
 	public void ApplySteerUpgrade()
 	{
-		GameManager.Instance.SubtractCoins(UpgradePrice(UserPrefs.steeringUpgradeLevel));
-		UserPrefs.steeringUpgradeLevel++;
-		UserPrefs.Save();
-		RefreshStatus();
+		ApplyUpgrade(ref UserPrefs.steeringUpgradeLevel);
 	}
 
 	public void ApplyBrakesUpgarde()
 	{
-		GameManager.Instance.SubtractCoins(UpgradePrice(UserPrefs.brakesUpgradeLevel));
-		UserPrefs.brakesUpgradeLevel++;
-		UserPrefs.Save();
-		RefreshStatus();
+		ApplyUpgrade(ref UserPrefs.brakesUpgradeLevel);
 	}
 
 	public void VehiclePurchaseSuccessfull()
