@@ -79,8 +79,13 @@ public class SoundManager : SingeltonBase<SoundManager>
 		gamePlayEffectsSource.Stop();
 	}
 
+	// Full volume only in a race: the 0 that leaving a race sets stays in the menus.
 	public void PlayVehicleSound()
 	{
+		if (GameManager.Instance.GetCurrentGameState() == GameManager.GameState.GAMEPLAY)
+		{
+			vehicleEngineSoundSource.volume = 1f;
+		}
 		if (!vehicleEngineSoundSource.isPlaying)
 		{
 			vehicleEngineSoundSource.Play();

@@ -192,6 +192,9 @@ public class RaceTests : GameTest
 		UserPrefs.isIgnoreAds = true;
 		StartRace();
 		H("onClickPauseButton");
+		P("onClickResume");
+		Assert.Equal(1f, SoundManager.Instance.vehicleEngineSoundSource.volume);
+		H("onClickPauseButton");
 		P("onClickBuy");
 		Assert.Equal(GS.VEHICLESELECTIONMENU, State);
 		Assert.NotNull(Open<VehicleMenuManager>());
