@@ -1,19 +1,19 @@
 public static class Constants
 {
 	/// <summary>
-	/// The main menu gates FREE and KIDS on unlock slot 1, FUN on 2 and INVINCIBLE on 3, and the
-	/// ad reward maps DUEL_MODE, FRAG_ZONE_MODE and BOMB_MODE to the same slots by value.
+	/// The main menu gates FREE on unlock slot 1, FUN on 2, INVINCIBLE on 3 and KIDS on 4, and the
+	/// ad reward maps DUEL_MODE, FRAG_ZONE_MODE, BOMB_MODE and KIDS to the same slots by value.
 	/// </summary>
 	public enum GAME_MODE
 	{
 		OUTSIDEDERBY = 0,
 		DUEL_MODE = 1,
 		FREE = 1,
-		KIDS = 1,
 		FRAG_ZONE_MODE = 2,
 		FUN = 2,
 		BOMB_MODE = 3,
-		INVINCIBLE = 3
+		INVINCIBLE = 3,
+		KIDS = 4
 	}
 
 	public static GAME_MODE GameMode = GAME_MODE.OUTSIDEDERBY;

@@ -195,11 +195,12 @@ public class GameManager : SingeltonBase<GameManager>
 
         // On every third counted level (counter 0, 3, 6...), LEVELCOMPLETE is swapped for
         // LEVELENJOY unless the player just came from RATEUS, has rated, or chose never. Because
-        // state changes here, the counter below is not advanced.
+        // state changes here, the counter below would not count this level, so it is advanced here.
         if (UserPrefs.currentLevelForRateUs%3==0 && state == GameState.LEVELCOMPLETE && previousGameState != GameState.RATEUS && !UserPrefs.isRatesUS  && !UserPrefs.RateUsNeverClicked)
         {
             SetGameState(GameState.LEVELENJOY);
             state = GameState.LEVELENJOY;
+            UserPrefs.currentLevelForRateUs++;
         }
         // Relies on previousGameState having just been shifted by SetGameState, so only a
         // completion reached straight from GAMEPLAY counts toward the rate prompt.
@@ -522,10 +523,10 @@ public class GameManager : SingeltonBase<GameManager>
         switch (status)
         {
             case UnityAdStatus.LOADED:
-                break;
+                return;
 
             case UnityAdStatus.DISPLAYED:
-                break;
+                return;
 
             case UnityAdStatus.FINISHED:
 
@@ -556,7 +557,7 @@ public class GameManager : SingeltonBase<GameManager>
                 {
                     
 
-                    // Maps modes to modesUnlockArray slots 1 to 3. Slot 0 is never set here.
+                    // Maps modes to modesUnlockArray slots 1 to 4. Slot 0 is never set here.
                     if ((int)UnlockModesEventListner.mode==(int)Constants.GAME_MODE.DUEL_MODE)
                     {
                         UserPrefs.modesUnlockArray[1] = true;
@@ -569,6 +570,10 @@ public class GameManager : SingeltonBase<GameManager>
                     if ((int)UnlockModesEventListner.mode == (int)Constants.GAME_MODE.BOMB_MODE)
                     {
                         UserPrefs.modesUnlockArray[3] = true;
+                    }
+                    if ((int)UnlockModesEventListner.mode == (int)Constants.GAME_MODE.KIDS)
+                    {
+                        UserPrefs.modesUnlockArray[4] = true;
                     }
                     UserPrefs.Save();
                     FindObjectOfType<MainMenuEventListner>().RefreshStatus();
@@ -594,9 +599,9 @@ public class GameManager : SingeltonBase<GameManager>
                 }
                 break;
         }
-        // Runs after every status, LOADED and DISPLAYED included, so any callback outside GAMEPLAY
-        // returns to the previous state. After FAILED, current is NOREWARD and previous is the
-        // state restored above, so the player ends back there.
+        // Runs after every result (LOADED and DISPLAYED return above, as the ad is still under way),
+        // so any result outside GAMEPLAY returns to the previous state. After FAILED, current is
+        // NOREWARD and previous is the state restored above, so the player ends back there.
         if (GetCurrentGameState() != GameState.GAMEPLAY)
         {
             GameManager.Instance.ChangeState(GameManager.Instance.GetPreviousGameState());

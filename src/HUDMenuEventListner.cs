@@ -250,9 +250,10 @@ public class HUDMenuEventListner : MonoBehaviour {
 
 	void FixedUpdate()
 	{
-		// Only on these levels does a tap anywhere dismiss the boost tutorial panel.
+		// Only on these levels does a tap anywhere dismiss the boost tutorial panel; the panel
+		// opened by ActivateTutorialPanel stays until its own buttons.
 		if (UserPrefs.currentLevel == 1 || UserPrefs.currentLevel == 4 || UserPrefs.currentLevel == 9) {
-			if (isBoostTutorialShown) {
+			if (isBoostTutorialShown && !isTutorialPanelActive) {
 				if (Input.GetMouseButton (0)) {
 					isTutorialShown=false;
 					tutorialPanel.SetActive (false);
@@ -576,6 +577,10 @@ public class HUDMenuEventListner : MonoBehaviour {
 		else
 		{
 			isTutorialPanelActive = false;
+			if (UserPrefs.isSound)
+			{
+				SingeltonBase<GameManager>.Instance.ChangeState(GameManager.SoundState.UNMUTESOUND);
+			}
             SingeltonBase<SoundManager>.Instance.PlayAudio();
 			tutorialPanel.SetActive(false);
 		}
@@ -586,6 +591,10 @@ public class HUDMenuEventListner : MonoBehaviour {
 	public void OnClickTutorialYes()
 	{
 		isTutorialPanelActive = false;
+		if (UserPrefs.isSound)
+		{
+			SingeltonBase<GameManager>.Instance.ChangeState(GameManager.SoundState.UNMUTESOUND);
+		}
 		tutorialPanel.SetActive(false);
 		ToggleHud(true);
 		spawner.RevivePlayer();

@@ -72,7 +72,8 @@ public class LevelCompleteMenuLocalize : MonoBehaviour
 		this.timeBonusCash.text = healthBonus.ToString();
 		// e.g. level 3 of episode 1 pays LEVELCOMPLETEREWARD + 15 + 70.
 		int levelReward = Constants.LEVELCOMPLETEREWARD + UserPrefs.currentLevel * 5 + UserPrefs.currentEpisode * 70;
-		this.totalCash.text = levelReward.ToString();
+		this.levelCompleteCash.text = levelReward.ToString();
+		this.totalCash.text = (healthBonus + levelReward).ToString();
 		// Coins are granted once when the screen starts, before any button is pressed, and saved
 		// immediately.
 		SingeltonBase<GameManager>.Instance.AddCoins(healthBonus + levelReward);

@@ -36,9 +36,9 @@ public class LevelSelectionMenuManager : MonoBehaviour
 			unlockAllBtn.SetActive(false);
 		}
 
-		// This assumes at least one level is unlocked. For example, level 10 unlocked gives
-		// (10-1)/9, which is panel 1, and level 9 gives panel 0.
-		int q = (UserPrefs.unlockLevelsArrays [0] -1) / levelsPerPanel;
+		// This assumes at least one level of the current episode is unlocked. For example, level 10
+		// unlocked gives (10-1)/9, which is panel 1, and level 9 gives panel 0.
+		int q = (UserPrefs.unlockLevelsArrays [UserPrefs.currentEpisode - 1] -1) / levelsPerPanel;
 		currentPanel = q;
 		Containers [currentPanel].transform.localPosition = new Vector3(0, 10, 0);
 	}
@@ -90,9 +90,8 @@ public class LevelSelectionMenuManager : MonoBehaviour
 		previousBtn.SetActive (true);
 
 		iTween.MoveTo(Containers[currentPanel], iTween.Hash("x", -1400, "time", 1.3f, "isLocal", true));
-		// This steps the index the same way as LeftPanel, so both buttons go to the previous
-		// panel; only the slide direction differs.
-		currentPanel = currentPanel == 0 ? currentPanel = Containers.Length - 1: currentPanel - 1;
+		// The index steps on, wrapping from the last container to 0.
+		currentPanel = currentPanel == Containers.Length - 1 ? 0 : currentPanel + 1;
 		if (!Containers[currentPanel].activeInHierarchy)
 		{
 			Containers[currentPanel].SetActive(true);

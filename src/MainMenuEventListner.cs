@@ -253,8 +253,8 @@ public class MainMenuEventListner : MonoBehaviour {
 	/// </summary>
 	public void KidsModeClicked()
 	{
-		// Kids mode reads slot 1 of the unlock array, the same slot as Free mode.
-		if(UserPrefs.modesUnlockArray[1])
+		// Kids mode is gated by slot 4 of the unlock array, its own slot.
+		if(UserPrefs.modesUnlockArray[4])
 		{
 			Constants.GameMode = Constants.GAME_MODE.KIDS;
 			GAManager.Instance.LogDesignEvent("MainMenu:KidsMode");

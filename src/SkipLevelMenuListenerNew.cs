@@ -47,9 +47,11 @@ public class SkipLevelMenuListenerNew : MonoBehaviour {
 		// currentLevel is 1-based, so starsAgainstLevel is indexed at currentLevel-1. The event is
 		// logged before the level counters change.
 		SingeltonBase<GAManager>.Instance.LogProgressionEvent (GameAnalyticsSDK.GAProgressionStatus.Complete, "indoor", "LevelSkipped", "Level"+UserPrefs.currentLevel,UserPrefs.starsAgainstLevel[UserPrefs.currentLevel-1]);
-		// unlockLevelsArrays and currentEpisode are 1-based per episode. Passing 18 wraps to level
-		// 1.
-		UserPrefs.unlockLevelsArrays [UserPrefs.currentEpisode - 1]++;
+		// unlockLevelsArrays and currentEpisode are 1-based per episode. Only skipping the furthest
+		// unlocked level unlocks the next one; passing 18 wraps to level 1.
+		if (UserPrefs.unlockLevelsArrays [UserPrefs.currentEpisode - 1] == UserPrefs.currentLevel) {
+			UserPrefs.unlockLevelsArrays [UserPrefs.currentEpisode - 1]++;
+		}
 		if (UserPrefs.unlockLevelsArrays [UserPrefs.currentEpisode - 1] > 18) {
 			UserPrefs.unlockLevelsArrays [UserPrefs.currentEpisode - 1] = 1;
 			// episodeUnlockArray[currentEpisode] is the next episode because of the 1-based
@@ -60,7 +62,7 @@ public class SkipLevelMenuListenerNew : MonoBehaviour {
 				UserPrefs.unlockedEpisodeNumber = (UserPrefs.currentEpisode + 1); //for epsidoes list based on players progression
 			}
 		}
-		// The player continues from the newly unlocked level, which is 1 after a wrap.
+		// The player continues from the furthest unlocked level, which is 1 after a wrap.
 		UserPrefs.currentLevel = UserPrefs.unlockLevelsArrays [UserPrefs.currentEpisode - 1];
 		UserPrefs.Save ();
 		Resources.UnloadUnusedAssets ();

@@ -65,7 +65,7 @@ public class MenuTests : GameTest
 			Tap<UnlockModesEventListner>("onClickCancel");
 		}
 
-		UserPrefs.modesUnlockArray = new[] { true, true, true, true };
+		UserPrefs.modesUnlockArray = new[] { true, true, true, true, true };
 		foreach (var (button, mode) in modes)
 		{
 			TapMenu(button);
@@ -109,7 +109,7 @@ public class MenuTests : GameTest
 	}
 
 	[Fact]
-	public void Job3_SkippedVideoUnlocksNothingAndAVideoAfterTheWaitUnlocksFreeAndKids()
+	public void Job3_SkippedVideoUnlocksNothingAndAVideoAfterTheWaitUnlocksKidsAlone()
 	{
 		Advertisement.resultForTests = ShowResult.Skipped;
 		TapMenu("FreeModeClicked");
@@ -122,9 +122,11 @@ public class MenuTests : GameTest
 		Advertisement.resultForTests = ShowResult.Finished;
 		UserPrefs.adLastTime = DateTime.Now.AddMinutes(-Constants.TIME_TO_SHOW_AD - 1).ToBinary().ToString();
 		TapMenu("KidsModeClicked");
+		GameManager.Instance.UpdateUnityAdStatus(GameManager.UnityAdStatus.LOADED); // the ad under way keeps the popup
+		Assert.Equal(GS.UNLOCKMODES, State);
 		Tap<UnlockModesEventListner>("onClickWatchVideo");
-		Assert.True(UserPrefs.modesUnlockArray[1]);
-		Assert.False(UserPrefs.modesUnlockArray[2]);
+		Assert.True(UserPrefs.modesUnlockArray[4]);
+		Assert.False(UserPrefs.modesUnlockArray[1] || UserPrefs.modesUnlockArray[2]);
 		Assert.Equal(GS.MAINMENU, State);
 		NoErrors();
 	}

@@ -81,8 +81,15 @@ public class RaceTests : GameTest
 		Host.Run(0.1f);
 		Assert.Equal(-0.5f, vp.steerInput);
 		Assert.Equal(0.4f, Hud.HealthBar.fillAmount);
+		H("ShowBoostTutorial");
 		H("onPressBoost", true);
 		Assert.True(HUDMenuEventListner.isBoost);
+		H("ActivateTutorialPanel", true); // the level's revive prompt: a touch leaves it
+		Input.mouseButtons[0] = true;
+		Host.Run(0.1f);
+		Input.mouseButtons[0] = false;
+		Assert.True(Hud.tutorialPanel.activeSelf);
+		H("ActivateTutorialPanel", false);
 		H("onReleaseBoost");
 		Assert.False(HUDMenuEventListner.isBoost || vp.boostButton || Camera.main.GetComponent<MotionBlur>().enabled);
 
@@ -209,7 +216,7 @@ public class RaceTests : GameTest
 		Finish("levelCompleted");
 		Assert.Equal(GS.LEVELCOMPLETE, State);
 		Assert.Equal(2, UserPrefs.unlockLevelsArrays[0]);
-		Assert.Equal("175", Label("totalCash"));
+		Assert.Equal("275", Label("totalCash"));
 		Assert.Equal("100", Label("timeBonusCash"));
 		Assert.Equal(275, UserPrefs.totalCoins);
 		LC("bttnContinueClicked");
@@ -339,16 +346,16 @@ public class RaceTests : GameTest
 		Assert.Equal(2, UserPrefs.unlockLevelsArrays[0]);
 		Assert.Equal(2, UserPrefs.currentLevel);
 
-		UserPrefs.unlockLevelsArrays[0] = 18; // past level 18 it wraps and unlocks the next episode
+		UserPrefs.unlockLevelsArrays[0] = 18; // a replayed level's skip unlocks nothing more
 		UserPrefs.totalCoins = 500;
 		Click("17");
 		Tap<VehicleMenuManager>("Play");
 		Host.Run(184f);
 		OutOfTime("btnSkipClicked");
 		Skip("onClickSkip");
-		Assert.Equal(1, UserPrefs.unlockLevelsArrays[0]);
-		Assert.True(UserPrefs.episodeUnlockArray[1]);
-		Assert.Equal(GS.NEWEPISODEUNLOCKED, State);
+		Assert.Equal(18, UserPrefs.unlockLevelsArrays[0]);
+		Assert.False(UserPrefs.episodeUnlockArray[1]);
+		Assert.Equal(GS.LEVELSELECTIONMENU, State);
 	}
 
 	[Fact] // 22
