@@ -3,7 +3,7 @@ using UnityEngine;
 using Xunit;
 using GameState = GameManager.GameState;
 
-/// <summary>Jobs 9-12: level selection with the episodes carousel, episodes, the vehicle menu, the out-of-coins popup.</summary>
+/// <summary>Level selection with the episodes carousel, episodes, the vehicle menu, the out-of-coins popup.</summary>
 public class LevelVehicleTests : GameTest
 {
 	static bool Shows(string text)

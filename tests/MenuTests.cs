@@ -6,7 +6,7 @@ using Xunit;
 using GS = GameManager.GameState;
 using Mode = Constants.GAME_MODE;
 
-/// <summary>Jobs 1-8: the main menu and its popups.</summary>
+/// <summary>The main menu and its popups.</summary>
 public class MenuTests : GameTest
 {
 	static AudioSource Music { get { return SoundManager.Instance.GetComponent<AudioSource>(); } }
@@ -25,7 +25,7 @@ public class MenuTests : GameTest
 	}
 
 	[Fact]
-	public void Job1_LaunchShowsMainMenuWithMusicAndSavedCoins()
+	public void LaunchShowsMainMenuWithMusicAndSavedCoins()
 	{
 		Assert.Equal(GS.MAINMENU, State);
 		Assert.NotNull(Menu);
@@ -45,7 +45,7 @@ public class MenuTests : GameTest
 	}
 
 	[Fact]
-	public void Job2_ModesGoOnToLevelSelectionOrTheUnlockPopup()
+	public void ModesGoOnToLevelSelectionOrTheUnlockPopup()
 	{
 		TapMenu("NormalModeClicked");
 		Assert.Equal(GS.LEVELSELECTIONMENU, State);
@@ -79,7 +79,7 @@ public class MenuTests : GameTest
 	}
 
 	[Fact]
-	public void Job3_ModeUnlockedByVideoThenASecondVideoTooSoonFails()
+	public void ModeUnlockedByVideoThenASecondVideoTooSoonFails()
 	{
 		TapMenu("FunModeClicked");
 		Tap<UnlockModesEventListner>("onClickCancel");
@@ -109,7 +109,7 @@ public class MenuTests : GameTest
 	}
 
 	[Fact]
-	public void Job3_SkippedVideoUnlocksNothingAndAVideoAfterTheWaitUnlocksKidsAlone()
+	public void SkippedVideoUnlocksNothingAndAVideoAfterTheWaitUnlocksKidsAlone()
 	{
 		Advertisement.resultForTests = ShowResult.Skipped;
 		TapMenu("FreeModeClicked");
@@ -132,7 +132,7 @@ public class MenuTests : GameTest
 	}
 
 	[Fact]
-	public void Job4_SettingsChangeControlsSoundAndGraphicsAndOpenTheShop()
+	public void SettingsChangeControlsSoundAndGraphicsAndOpenTheShop()
 	{
 		TapMenu("ShowSettings");
 		LevelSettingsMenuEventListner settings = Open<LevelSettingsMenuEventListner>();
@@ -175,7 +175,7 @@ public class MenuTests : GameTest
 	}
 
 	[Fact]
-	public void Job5_StorePacksGoToBillingAndShowTheUnpaidResult()
+	public void StorePacksGoToBillingAndShowTheUnpaidResult()
 	{
 		TapMenu("ShowShopMenu");
 		Assert.Equal(GS.STORE, State);
@@ -207,7 +207,7 @@ public class MenuTests : GameTest
 	}
 
 	[Fact]
-	public void Job5_PaidPacksAddCoinsOrShieldsUnverifiedOnesNothingAndRestoreFromMainMenu()
+	public void PaidPacksAddCoinsOrShieldsUnverifiedOnesNothingAndRestoreFromMainMenu()
 	{
 		TapMenu("ShowShopMenu");
 		InAppBilling.PayNextPurchaseForTest("data", "signature");
@@ -240,7 +240,7 @@ public class MenuTests : GameTest
 	}
 
 	[Fact]
-	public void Job6_DailyRewardClaimsOnlyTheDayDueAndCountsDown()
+	public void DailyRewardClaimsOnlyTheDayDueAndCountsDown()
 	{
 		Assert.True(Menu.GiftIcon.activeSelf);
 		TapMenu("onClickDailyReward");
@@ -274,7 +274,7 @@ public class MenuTests : GameTest
 	}
 
 	[Fact]
-	public void Job6_WeekGivesMissilesAndTheTruckThenDay7TurnsToCoins()
+	public void WeekGivesMissilesAndTheTruckThenDay7TurnsToCoins()
 	{
 		TapMenu("onClickDailyReward");
 		for (int day = 1; day <= 2; day++) ClaimDay(day);
@@ -306,7 +306,7 @@ public class MenuTests : GameTest
 	}
 
 	[Fact]
-	public void Job7_MoreGamesFacebookTwitterAndTheSharePanelOnce()
+	public void MoreGamesFacebookTwitterAndTheSharePanelOnce()
 	{
 		MainMenuEventListner menu = Menu;
 		Assert.False(menu.moreGamespanel.activeSelf);
@@ -337,7 +337,7 @@ public class MenuTests : GameTest
 	}
 
 	[Fact]
-	public void Job8_RestoreAndUnlockAllFromTheMainMenu()
+	public void RestoreAndUnlockAllFromTheMainMenu()
 	{
 		TapMenu("onClickRestore");
 		Assert.Equal("Nothing to restore.", Label("msg"));

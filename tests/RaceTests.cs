@@ -3,7 +3,7 @@ using UnityEngine;
 using Xunit;
 using GS = GameManager.GameState;
 
-/// <summary>Jobs 13-22: loading, the race HUD, its popups, the truck and scene scripts.</summary>
+/// <summary>Loading, the race HUD, its popups, the truck and scene scripts.</summary>
 public class RaceTests : GameTest
 {
 	// Main menu, level button, the vehicle menu's Play, then the load and the 2 s start.
