@@ -77,8 +77,8 @@ public class CarBlast : MonoBehaviour
 			GetComponent<Rigidbody>().mass += 4000f;
 			if (UserPrefs.isSound)
 			{
-				SingeltonBase<SoundManager>.Instance.gamePlayEffectsSource.mute = false;
-				SingeltonBase<SoundManager>.Instance.ExplosionSound();
+				SoundManager.Instance.gamePlayEffectsSource.mute = false;
+				SoundManager.Instance.ExplosionSound();
 			}
 				fire.SetActive(true);
 

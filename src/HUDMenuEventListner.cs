@@ -129,12 +129,12 @@ public class HUDMenuEventListner : MonoBehaviour {
 
         // The HUD can be enabled before gameplay begins, so setup is put off until the state is
         // GAMEPLAY.
-        if (SingeltonBase<GameManager>.Instance.GetCurrentGameState() != GameManager.GameState.GAMEPLAY) {
+        if (GameManager.Instance.GetCurrentGameState() != GameManager.GameState.GAMEPLAY) {
             StartCoroutine(WaitAndInitializeAgain(1));
             return;
         }
 
-        SingeltonBase<SubMenusManager>.Instance.SetHud(this.gameObject);
+        SubMenusManager.Instance.SetHud(this.gameObject);
 
         orientation = Input.deviceOrientation;
 		isBrakePressed = false;
@@ -169,7 +169,7 @@ public class HUDMenuEventListner : MonoBehaviour {
         {
             if (UserPrefs.isSound)
             {
-                SingeltonBase<GameManager>.Instance.ChangeState(GameManager.SoundState.MUTESOUND);
+                GameManager.Instance.ChangeState(GameManager.SoundState.MUTESOUND);
             }
             curTutorialNo = 0;
             // With timeScale at 0, FixedUpdate and the shield timer stop, but the button callbacks
@@ -195,8 +195,8 @@ public class HUDMenuEventListner : MonoBehaviour {
 	{
 		if (UserPrefs.isSound)
 		{
-			SingeltonBase<GameManager>.Instance.ChangeState(GameManager.SoundState.UNMUTESOUND);
-			SingeltonBase<SoundManager>.Instance.PlayAudio();
+			GameManager.Instance.ChangeState(GameManager.SoundState.UNMUTESOUND);
+			SoundManager.Instance.PlayAudio();
 		}
 		// Skip clears the saved flag, so the tutorial is offered again next race. Only Start marks
 		// it as seen.
@@ -212,8 +212,8 @@ public class HUDMenuEventListner : MonoBehaviour {
 	{
 		if (UserPrefs.isSound)
 		{
-			SingeltonBase<GameManager>.Instance.ChangeState(GameManager.SoundState.UNMUTESOUND);
-			SingeltonBase<SoundManager>.Instance.PlayAudio();
+			GameManager.Instance.ChangeState(GameManager.SoundState.UNMUTESOUND);
+			SoundManager.Instance.PlayAudio();
 		}
 		UserPrefs.isTutorialShown = true;
 		Time.timeScale = 1;
@@ -290,7 +290,7 @@ public class HUDMenuEventListner : MonoBehaviour {
 			vp.SetEbrake(1f);
 				}
 
-        if (SingeltonBase<GameManager>.Instance.GetCurrentGameState() == GameManager.GameState.GAMEPLAY && !isTutorialShown)
+        if (GameManager.Instance.GetCurrentGameState() == GameManager.GameState.GAMEPLAY && !isTutorialShown)
         {
            
 		}
@@ -326,19 +326,19 @@ public class HUDMenuEventListner : MonoBehaviour {
 
 	public void onClickPauseButton()
 	{
-		if (SingeltonBase<GameManager>.Instance.GetCurrentGameState() != GameManager.GameState.GAMEPLAY) {
+		if (GameManager.Instance.GetCurrentGameState() != GameManager.GameState.GAMEPLAY) {
 			return;
 		}
 		spawner.ToggleMapCamera (false);
         if (!isTutorialShown){
             Time.timeScale = 0;
         }
-						SingeltonBase<GameManager>.Instance.ChangeState(GameManager.SoundState.BUTTONCLICKSOUND, GameManager.GameState.PAUSED);
+						GameManager.Instance.ChangeState(GameManager.SoundState.BUTTONCLICKSOUND, GameManager.GameState.PAUSED);
 	}
 
 	public void onClickCameraButton()
 	{
-		if (SingeltonBase<GameManager>.Instance.GetCurrentGameState() != GameManager.GameState.GAMEPLAY) {
+		if (GameManager.Instance.GetCurrentGameState() != GameManager.GameState.GAMEPLAY) {
 			return;
 		}
 		cameraPosition ++;
@@ -350,7 +350,7 @@ public class HUDMenuEventListner : MonoBehaviour {
 
 	public void onPressRespawn(bool isDown)
 	{
-		if (SingeltonBase<GameManager>.Instance.GetCurrentGameState() != GameManager.GameState.GAMEPLAY) {
+		if (GameManager.Instance.GetCurrentGameState() != GameManager.GameState.GAMEPLAY) {
 			return;
 		}
 
@@ -361,7 +361,7 @@ public class HUDMenuEventListner : MonoBehaviour {
 
 	public void onPressAccelerateBack(bool isDown)
 	{
-		if (SingeltonBase<GameManager>.Instance.GetCurrentGameState() != GameManager.GameState.GAMEPLAY) {
+		if (GameManager.Instance.GetCurrentGameState() != GameManager.GameState.GAMEPLAY) {
 			return;
 		}
 		isReverse = true;
@@ -379,7 +379,7 @@ public class HUDMenuEventListner : MonoBehaviour {
 
 	public void onPressAccelerateForward(bool isDown)
 	{
-		if (SingeltonBase<GameManager>.Instance.GetCurrentGameState() != GameManager.GameState.GAMEPLAY) {
+		if (GameManager.Instance.GetCurrentGameState() != GameManager.GameState.GAMEPLAY) {
 			return;
 		}
 		isAccel = true;
@@ -393,7 +393,7 @@ public class HUDMenuEventListner : MonoBehaviour {
 
 	public void onPressBrake(bool isDown)
 	{
-		if (SingeltonBase<GameManager>.Instance.GetCurrentGameState() != GameManager.GameState.GAMEPLAY) {
+		if (GameManager.Instance.GetCurrentGameState() != GameManager.GameState.GAMEPLAY) {
 			return;
 		}
 		isBrakePressed = true;
@@ -407,7 +407,7 @@ public class HUDMenuEventListner : MonoBehaviour {
 
 	public void onPressBoost(bool isDown)
 	{
-		if (SingeltonBase<GameManager>.Instance.GetCurrentGameState() != GameManager.GameState.GAMEPLAY) {
+		if (GameManager.Instance.GetCurrentGameState() != GameManager.GameState.GAMEPLAY) {
 			return;
 		}
 		isBoost = true;
@@ -428,7 +428,7 @@ public class HUDMenuEventListner : MonoBehaviour {
 
 	public void onPressTurnLeft(bool isDown)
 	{
-		if (SingeltonBase<GameManager>.Instance.GetCurrentGameState() != GameManager.GameState.GAMEPLAY) {
+		if (GameManager.Instance.GetCurrentGameState() != GameManager.GameState.GAMEPLAY) {
 			return;
 		}
 		isLeft=true;		
@@ -442,7 +442,7 @@ public class HUDMenuEventListner : MonoBehaviour {
 
 	public void onPressTurnRight(bool isDown)
 	{
-		if (SingeltonBase<GameManager>.Instance.GetCurrentGameState() != GameManager.GameState.GAMEPLAY) {
+		if (GameManager.Instance.GetCurrentGameState() != GameManager.GameState.GAMEPLAY) {
 			return;
 		}
 		isRight = true;
@@ -569,7 +569,7 @@ public class HUDMenuEventListner : MonoBehaviour {
 		{
 			if (UserPrefs.isSound)
 			{
-            SingeltonBase<GameManager>.Instance.ChangeState(GameManager.SoundState.MUTESOUND);
+            GameManager.Instance.ChangeState(GameManager.SoundState.MUTESOUND);
 			}
 			tutorialPanel.SetActive(true);
 			isTutorialPanelActive = true;
@@ -579,9 +579,9 @@ public class HUDMenuEventListner : MonoBehaviour {
 			isTutorialPanelActive = false;
 			if (UserPrefs.isSound)
 			{
-				SingeltonBase<GameManager>.Instance.ChangeState(GameManager.SoundState.UNMUTESOUND);
+				GameManager.Instance.ChangeState(GameManager.SoundState.UNMUTESOUND);
 			}
-            SingeltonBase<SoundManager>.Instance.PlayAudio();
+            SoundManager.Instance.PlayAudio();
 			tutorialPanel.SetActive(false);
 		}
 		
@@ -593,7 +593,7 @@ public class HUDMenuEventListner : MonoBehaviour {
 		isTutorialPanelActive = false;
 		if (UserPrefs.isSound)
 		{
-			SingeltonBase<GameManager>.Instance.ChangeState(GameManager.SoundState.UNMUTESOUND);
+			GameManager.Instance.ChangeState(GameManager.SoundState.UNMUTESOUND);
 		}
 		tutorialPanel.SetActive(false);
 		ToggleHud(true);

@@ -43,49 +43,49 @@ public class LevelBuyCoinListener : MonoBehaviour
 	{
 		// Re-entering the previous state before switching to STORE records it as the state the
 		// store returns to.
-		if (SingeltonBase<GameManager>.Instance.GetPreviousGameState() == GameManager.GameState.CRASHED)
+		if (GameManager.Instance.GetPreviousGameState() == GameManager.GameState.CRASHED)
 		{
 			UnityEngine.Object.Destroy(GameObject.FindGameObjectWithTag("LevelBuyCoin"));
 			Resources.UnloadUnusedAssets();
-			SingeltonBase<GameManager>.Instance.ChangeState(GameManager.SoundState.BUTTONCLICKSOUND, GameManager.GameState.CRASHED);
-			SingeltonBase<GameManager>.Instance.ChangeState(GameManager.SoundState.BUTTONCLICKSOUND, GameManager.GameState.STORE);
+			GameManager.Instance.ChangeState(GameManager.SoundState.BUTTONCLICKSOUND, GameManager.GameState.CRASHED);
+			GameManager.Instance.ChangeState(GameManager.SoundState.BUTTONCLICKSOUND, GameManager.GameState.STORE);
 		}
-		else if (SingeltonBase<GameManager>.Instance.GetPreviousGameState() == GameManager.GameState.LEVELOUTOFTIME)
+		else if (GameManager.Instance.GetPreviousGameState() == GameManager.GameState.LEVELOUTOFTIME)
 		{
 			UnityEngine.Object.Destroy(GameObject.FindGameObjectWithTag("LevelBuyCoin"));
 			Resources.UnloadUnusedAssets();
-			SingeltonBase<GameManager>.Instance.ChangeState(GameManager.SoundState.BUTTONCLICKSOUND, GameManager.GameState.LEVELOUTOFTIME);
-			SingeltonBase<GameManager>.Instance.ChangeState(GameManager.SoundState.BUTTONCLICKSOUND, GameManager.GameState.STORE);
+			GameManager.Instance.ChangeState(GameManager.SoundState.BUTTONCLICKSOUND, GameManager.GameState.LEVELOUTOFTIME);
+			GameManager.Instance.ChangeState(GameManager.SoundState.BUTTONCLICKSOUND, GameManager.GameState.STORE);
 		}
-		else if (SingeltonBase<GameManager>.Instance.GetPreviousGameState() == GameManager.GameState.VEHICLESELECTIONMENU)
+		else if (GameManager.Instance.GetPreviousGameState() == GameManager.GameState.VEHICLESELECTIONMENU)
 		{
 			// The menus close their own screen object rather than the prompt, so the prompt stays
 			// until that state change removes it.
 			UnityEngine.Object.Destroy(GameObject.FindGameObjectWithTag("VehicleSelectionMenu"));
 			Resources.UnloadUnusedAssets();
-			SingeltonBase<GameManager>.Instance.ChangeState(GameManager.SoundState.BUTTONCLICKSOUND, GameManager.GameState.VEHICLESELECTIONMENU);
-			SingeltonBase<GameManager>.Instance.ChangeState(GameManager.SoundState.BUTTONCLICKSOUND, GameManager.GameState.STORE);
+			GameManager.Instance.ChangeState(GameManager.SoundState.BUTTONCLICKSOUND, GameManager.GameState.VEHICLESELECTIONMENU);
+			GameManager.Instance.ChangeState(GameManager.SoundState.BUTTONCLICKSOUND, GameManager.GameState.STORE);
 		}
-		else if (SingeltonBase<GameManager>.Instance.GetPreviousGameState() == GameManager.GameState.EPISODEMENU)
+		else if (GameManager.Instance.GetPreviousGameState() == GameManager.GameState.EPISODEMENU)
 		{
 			UnityEngine.Object.Destroy(GameObject.FindGameObjectWithTag("EpisodeMenu"));
 			Resources.UnloadUnusedAssets();
-			SingeltonBase<GameManager>.Instance.ChangeState(GameManager.SoundState.BUTTONCLICKSOUND, GameManager.GameState.EPISODEMENU);
-			SingeltonBase<GameManager>.Instance.ChangeState(GameManager.SoundState.BUTTONCLICKSOUND, GameManager.GameState.STORE);
+			GameManager.Instance.ChangeState(GameManager.SoundState.BUTTONCLICKSOUND, GameManager.GameState.EPISODEMENU);
+			GameManager.Instance.ChangeState(GameManager.SoundState.BUTTONCLICKSOUND, GameManager.GameState.STORE);
 		}
-		else if (SingeltonBase<GameManager>.Instance.GetPreviousGameState() == GameManager.GameState.MODESELECTIONMENU)
+		else if (GameManager.Instance.GetPreviousGameState() == GameManager.GameState.MODESELECTIONMENU)
 		{
 			UnityEngine.Object.Destroy(GameObject.FindGameObjectWithTag("ModeSelectionMenu"));
 			Resources.UnloadUnusedAssets();
-			SingeltonBase<GameManager>.Instance.ChangeState(GameManager.SoundState.BUTTONCLICKSOUND, GameManager.GameState.MODESELECTIONMENU);
-			SingeltonBase<GameManager>.Instance.ChangeState(GameManager.SoundState.BUTTONCLICKSOUND, GameManager.GameState.STORE);
+			GameManager.Instance.ChangeState(GameManager.SoundState.BUTTONCLICKSOUND, GameManager.GameState.MODESELECTIONMENU);
+			GameManager.Instance.ChangeState(GameManager.SoundState.BUTTONCLICKSOUND, GameManager.GameState.STORE);
 		}
 		else
 		{
 			// Fallback with no state re-entry, so the store returns to whatever state the
 			// GameManager last held.
 			UnityEngine.Object.Destroy(GameObject.FindGameObjectWithTag("LevelBuyCoin"));
-			SingeltonBase<GameManager>.Instance.ChangeState(GameManager.SoundState.BUTTONCLICKSOUND, GameManager.GameState.STORE);
+			GameManager.Instance.ChangeState(GameManager.SoundState.BUTTONCLICKSOUND, GameManager.GameState.STORE);
 		}
 	}
 
@@ -93,6 +93,6 @@ public class LevelBuyCoinListener : MonoBehaviour
 	{
 		// Dismissing returns to the state that opened the prompt; the prompt object itself is not
 		// destroyed here.
-		SingeltonBase<GameManager>.Instance.ChangeState(GameManager.SoundState.BUTTONCLICKSOUND, SingeltonBase<GameManager>.Instance.GetPreviousGameState());
+		GameManager.Instance.ChangeState(GameManager.SoundState.BUTTONCLICKSOUND, GameManager.Instance.GetPreviousGameState());
 	}
 }

@@ -32,7 +32,7 @@ public class LevelCompleteMenuLocalize : MonoBehaviour
 	/// </summary>
 	private void OnDestroy()
 	{
-		SingeltonBase<SubMenusManager>.Instance.EnableHud();
+		SubMenusManager.Instance.EnableHud();
 		if (this.isSoundChanged)
 		{
 			this.isSoundChanged = false;
@@ -42,7 +42,7 @@ public class LevelCompleteMenuLocalize : MonoBehaviour
 
 	private void Start()
 	{
-		SingeltonBase<GameManager>.Instance.ChangeState(GameManager.SoundState.APPLAUSESOUND);
+		GameManager.Instance.ChangeState(GameManager.SoundState.APPLAUSESOUND);
 		// Level 18 is the last level of the episode: only the second home button is shown, with no
 		// next or retry.
 		if (UserPrefs.currentLevel == 18)
@@ -60,8 +60,8 @@ public class LevelCompleteMenuLocalize : MonoBehaviour
 			this.homebtn2.SetActive(false);
 		}
 		// starsAgainstLevel is zero-based while currentLevel starts at 1, hence the minus one.
-		SingeltonBase<GAManager>.Instance.LogProgressionEvent(GAProgressionStatus.Complete, "indoor", "LevelComplete", "Level" + UserPrefs.currentLevel.ToString(), UserPrefs.starsAgainstLevel[UserPrefs.currentLevel - 1]);
-		SingeltonBase<SubMenusManager>.Instance.DisableHud();
+		GAManager.Instance.LogProgressionEvent(GAProgressionStatus.Complete, "indoor", "LevelComplete", "Level" + UserPrefs.currentLevel.ToString(), UserPrefs.starsAgainstLevel[UserPrefs.currentLevel - 1]);
+		SubMenusManager.Instance.DisableHud();
 		// Remaining engine health scaled to a percentage, floored at 10; e.g. health 0.05 gives 5,
 		// raised to 10.
 		int healthBonus = (int)(GameObject.FindGameObjectWithTag("Player").GetComponent<VehicleParent>().engine.HealthLeft * 100f);
@@ -76,7 +76,7 @@ public class LevelCompleteMenuLocalize : MonoBehaviour
 		this.totalCash.text = (healthBonus + levelReward).ToString();
 		// Coins are granted once when the screen starts, before any button is pressed, and saved
 		// immediately.
-		SingeltonBase<GameManager>.Instance.AddCoins(healthBonus + levelReward);
+		GameManager.Instance.AddCoins(healthBonus + levelReward);
 		UserPrefs.Save();
 	}
 
@@ -93,10 +93,10 @@ public class LevelCompleteMenuLocalize : MonoBehaviour
 			UserPrefs.currentEpisode = 2;
 			UserPrefs.currentLevel = 1;
 		}
-		SingeltonBase<GameManager>.Instance.ChangeState(GameManager.GameState.SHOWAD);
-		SingeltonBase<SoundManager>.Instance.StopLevelCompleteSound();
-		SingeltonBase<GameManager>.Instance.ChangeState(GameManager.SoundState.BUTTONCLICKSOUND, GameManager.GameState.LOADING);
-		base.StartCoroutine(SingeltonBase<MenuManager>.Instance.LoadScene(1f));
+		GameManager.Instance.ChangeState(GameManager.GameState.SHOWAD);
+		SoundManager.Instance.StopLevelCompleteSound();
+		GameManager.Instance.ChangeState(GameManager.SoundState.BUTTONCLICKSOUND, GameManager.GameState.LOADING);
+		base.StartCoroutine(MenuManager.Instance.LoadScene(1f));
 	}
 
 	public void bttnHomeClicked()
@@ -110,16 +110,16 @@ public class LevelCompleteMenuLocalize : MonoBehaviour
 			UserPrefs.currentEpisode = 2;
 			UserPrefs.currentLevel = 1;
 		}
-		SingeltonBase<GameManager>.Instance.ChangeState(GameManager.GameState.SHOWAD);
-		SingeltonBase<SubMenusManager>.Instance.DestroyHud();
+		GameManager.Instance.ChangeState(GameManager.GameState.SHOWAD);
+		SubMenusManager.Instance.DestroyHud();
 		Resources.UnloadUnusedAssets();
-		SingeltonBase<GameManager>.Instance.ChangeState(GameManager.GameState.GAMEPLAYEXIT);
-		SingeltonBase<GameManager>.Instance.ChangeState(GameManager.SoundState.BUTTONCLICKSOUND, GameManager.GameState.MAINMENU);
+		GameManager.Instance.ChangeState(GameManager.GameState.GAMEPLAYEXIT);
+		GameManager.Instance.ChangeState(GameManager.SoundState.BUTTONCLICKSOUND, GameManager.GameState.MAINMENU);
 	}
 
 	public void bttnTweetPressed()
 	{
-		SingeltonBase<GameManager>.Instance.ChangeState(GameManager.SoundState.BUTTONCLICKSOUND, GameManager.GameState.TWEETDAILOG);
+		GameManager.Instance.ChangeState(GameManager.SoundState.BUTTONCLICKSOUND, GameManager.GameState.TWEETDAILOG);
 	}
 
 	private void playAnimationOnLabels()
@@ -159,13 +159,13 @@ public class LevelCompleteMenuLocalize : MonoBehaviour
 	/// </summary>
 	public void bttnRetry()
 	{
-		SingeltonBase<GameManager>.Instance.ChangeState(GameManager.GameState.SHOWAD);
+		GameManager.Instance.ChangeState(GameManager.GameState.SHOWAD);
 		UserPrefs.Save();
 		Time.timeScale = 1f;
 		Resources.UnloadUnusedAssets();
-		SingeltonBase<SubMenusManager>.Instance.DestroyHud();
+		SubMenusManager.Instance.DestroyHud();
 		Resources.UnloadUnusedAssets();
-		SingeltonBase<GameManager>.Instance.ChangeState(GameManager.SoundState.BUTTONCLICKSOUND, GameManager.GameState.LOADING);
-		base.StartCoroutine(SingeltonBase<MenuManager>.Instance.LoadScene(1f));
+		GameManager.Instance.ChangeState(GameManager.SoundState.BUTTONCLICKSOUND, GameManager.GameState.LOADING);
+		base.StartCoroutine(MenuManager.Instance.LoadScene(1f));
 	}
 }

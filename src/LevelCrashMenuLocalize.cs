@@ -19,15 +19,15 @@ public class LevelCrashMenuLocalize : MonoBehaviour
 	{
 		if (!this.isLevelSkip)
 		{
-			SingeltonBase<SubMenusManager>.Instance.EnableHud();
+			SubMenusManager.Instance.EnableHud();
 		}
 	}
 
 	private void Start()
 	{
-		SingeltonBase<SubMenusManager>.Instance.DisableHud();
-		SingeltonBase<GameManager>.Instance.ChangeState(GameManager.SoundState.LEVELFAILSOUND);
-		SingeltonBase<GAManager>.Instance.LogProgressionEvent(GAProgressionStatus.Fail, "indoor", "LevelFail", "Level" + UserPrefs.currentLevel.ToString(), 0);
+		SubMenusManager.Instance.DisableHud();
+		GameManager.Instance.ChangeState(GameManager.SoundState.LEVELFAILSOUND);
+		GAManager.Instance.LogProgressionEvent(GAProgressionStatus.Fail, "indoor", "LevelFail", "Level" + UserPrefs.currentLevel.ToString(), 0);
 		this.isLevelSkip = false;
 		// Skip is hidden on the last level or when the next level is already unlocked, because
 		// skipping would gain nothing.
@@ -68,7 +68,7 @@ public class LevelCrashMenuLocalize : MonoBehaviour
 	public void btnSkipClicked()
 	{
 		this.isLevelSkip = true;
-		SingeltonBase<GameManager>.Instance.ChangeState(GameManager.SoundState.BUTTONCLICKSOUND, GameManager.GameState.LEVELSKIP);
+		GameManager.Instance.ChangeState(GameManager.SoundState.BUTTONCLICKSOUND, GameManager.GameState.LEVELSKIP);
 	}
 
 	/// <summary>
@@ -76,24 +76,24 @@ public class LevelCrashMenuLocalize : MonoBehaviour
 	/// </summary>
 	public void bttnContinue()
 	{
-		SingeltonBase<GameManager>.Instance.ChangeState(GameManager.GameState.SHOWAD);
+		GameManager.Instance.ChangeState(GameManager.GameState.SHOWAD);
 		UserPrefs.adCounter++;
-		SingeltonBase<SoundManager>.Instance.vehicleEngineSoundSource.volume = 0f;
+		SoundManager.Instance.vehicleEngineSoundSource.volume = 0f;
 		Resources.UnloadUnusedAssets();
-		SingeltonBase<GameManager>.Instance.ChangeState(GameManager.GameState.GAMEPLAYEXIT);
-		SingeltonBase<GameManager>.Instance.ChangeState(GameManager.SoundState.BUTTONCLICKSOUND, GameManager.GameState.VEHICLESELECTIONMENU);
+		GameManager.Instance.ChangeState(GameManager.GameState.GAMEPLAYEXIT);
+		GameManager.Instance.ChangeState(GameManager.SoundState.BUTTONCLICKSOUND, GameManager.GameState.VEHICLESELECTIONMENU);
 	}
 
 	public void bttnRetry()
 	{
-		SingeltonBase<GameManager>.Instance.ChangeState(GameManager.GameState.SHOWAD);
+		GameManager.Instance.ChangeState(GameManager.GameState.SHOWAD);
 		UserPrefs.Save();
 		Time.timeScale = 1f;
 		Resources.UnloadUnusedAssets();
-		SingeltonBase<SubMenusManager>.Instance.DestroyHud();
+		SubMenusManager.Instance.DestroyHud();
 		Resources.UnloadUnusedAssets();
-		SingeltonBase<GameManager>.Instance.ChangeState(GameManager.SoundState.BUTTONCLICKSOUND, GameManager.GameState.LOADING);
-		base.StartCoroutine(SingeltonBase<MenuManager>.Instance.LoadScene(1f));
+		GameManager.Instance.ChangeState(GameManager.SoundState.BUTTONCLICKSOUND, GameManager.GameState.LOADING);
+		base.StartCoroutine(MenuManager.Instance.LoadScene(1f));
 	}
 
 	/// <summary>
@@ -102,7 +102,7 @@ public class LevelCrashMenuLocalize : MonoBehaviour
 	/// </summary>
 	public void btnRevive()
 	{
-		SingeltonBase<GameManager>.Instance.ChangeState(GameManager.SoundState.BUTTONCLICKSOUND, GameManager.GameState.REVIVE);
+		GameManager.Instance.ChangeState(GameManager.SoundState.BUTTONCLICKSOUND, GameManager.GameState.REVIVE);
 		UnityAdsHelper.isRewardedAd = true;
 		UnityAdsHelper.ShowAd("rewardedVideo");
 		UnityEngine.Object.Destroy(base.gameObject);

@@ -6,7 +6,7 @@ public class LevelEnjoyMenuEventListner : MonoBehaviour
 
 	private void Start()
 	{
-		SingeltonBase<SubMenusManager>.Instance.DisableHud();
+		SubMenusManager.Instance.DisableHud();
 	}
 
 	private void Update()
@@ -15,13 +15,13 @@ public class LevelEnjoyMenuEventListner : MonoBehaviour
 
 	public void onClickYes()
 	{
-		SingeltonBase<GameManager>.Instance.ChangeState(GameManager.SoundState.BUTTONCLICKSOUND, GameManager.GameState.RATEUS);
+		GameManager.Instance.ChangeState(GameManager.SoundState.BUTTONCLICKSOUND, GameManager.GameState.RATEUS);
 	}
 
 	public void onClickNo()
 	{
 		// Declining sets the never-ask flag, then returns to the screen that showed the prompt.
 		UserPrefs.RateUsNeverClicked = true;
-		SingeltonBase<GameManager>.Instance.ChangeState(GameManager.SoundState.BUTTONCLICKSOUND, SingeltonBase<GameManager>.Instance.GetPreviousGameState());
+		GameManager.Instance.ChangeState(GameManager.SoundState.BUTTONCLICKSOUND, GameManager.Instance.GetPreviousGameState());
 	}
 }

@@ -67,43 +67,43 @@ public class LevelOutOfCoins : MonoBehaviour
 
 	public void HomeButton()
 	{
-		SingeltonBase<SoundManager>.Instance.PlayAudio();
-		SingeltonBase<GameManager>.Instance.ChangeState(GameManager.SoundState.BUTTONCLICKSOUND, GameManager.GameState.MAINMENU);
+		SoundManager.Instance.PlayAudio();
+		GameManager.Instance.ChangeState(GameManager.SoundState.BUTTONCLICKSOUND, GameManager.GameState.MAINMENU);
 		Application.LoadLevel("MenusScene");
 	}
 
 	public void No()
 	{
-		SingeltonBase<SoundManager>.Instance.PlayAudio();
+		SoundManager.Instance.PlayAudio();
 		UnityEngine.Object.Destroy(base.gameObject);
 		Resources.UnloadUnusedAssets();
-		SingeltonBase<GameManager>.Instance.ChangeState(GameManager.SoundState.BUTTONCLICKSOUND, SingeltonBase<GameManager>.Instance.GetPreviousGameState());
+		GameManager.Instance.ChangeState(GameManager.SoundState.BUTTONCLICKSOUND, GameManager.Instance.GetPreviousGameState());
 	}
 
 	public void Click_Opt1()
 	{
-		SingeltonBase<SoundManager>.Instance.PlayAudio();
+		SoundManager.Instance.PlayAudio();
 		// The previous state is restored before the purchase call, so the purchase result lands on
 		// the screen the player came from.
-		SingeltonBase<GameManager>.Instance.ChangeState(SingeltonBase<GameManager>.Instance.GetPreviousGameState());
+		GameManager.Instance.ChangeState(GameManager.Instance.GetPreviousGameState());
 		// If package is still 0 (Start did not run), no purchase is made, but the popup is still
 		// closed.
 		switch (this.package)
 		{
 		case 1:
-			SingeltonBase<GameManager>.Instance.PurchasePackage("com.brilaro.monster.truck.derby.100000coins");
+			GameManager.Instance.PurchasePackage("com.brilaro.monster.truck.derby.100000coins");
 			break;
 		case 2:
-			SingeltonBase<GameManager>.Instance.PurchasePackage("com.brilaro.monster.truck.derby.40000coins");
+			GameManager.Instance.PurchasePackage("com.brilaro.monster.truck.derby.40000coins");
 			break;
 		case 3:
-			SingeltonBase<GameManager>.Instance.PurchasePackage("com.brilaro.monster.truck.derby.15000coins");
+			GameManager.Instance.PurchasePackage("com.brilaro.monster.truck.derby.15000coins");
 			break;
 		case 4:
-			SingeltonBase<GameManager>.Instance.PurchasePackage("com.brilaro.monster.truck.derby.5000coins");
+			GameManager.Instance.PurchasePackage("com.brilaro.monster.truck.derby.5000coins");
 			break;
 		case 5:
-			SingeltonBase<GameManager>.Instance.PurchasePackage("com.brilaro.monster.truck.derby.2000coins");
+			GameManager.Instance.PurchasePackage("com.brilaro.monster.truck.derby.2000coins");
 			break;
 		}
 		UnityEngine.Object.Destroy(base.gameObject);
@@ -113,55 +113,55 @@ public class LevelOutOfCoins : MonoBehaviour
 	{
 		// Sets the state without running a transition, unlike Click_Opt1, then buys the largest
 		// pack.
-		SingeltonBase<GameManager>.Instance.SetCurrentGameState(SingeltonBase<GameManager>.Instance.GetPreviousGameState());
-		SingeltonBase<SoundManager>.Instance.PlayAudio();
-		SingeltonBase<GameManager>.Instance.PurchasePackage("com.brilaro.monster.truck.derby.100000coins");
+		GameManager.Instance.SetCurrentGameState(GameManager.Instance.GetPreviousGameState());
+		SoundManager.Instance.PlayAudio();
+		GameManager.Instance.PurchasePackage("com.brilaro.monster.truck.derby.100000coins");
 		UnityEngine.Object.Destroy(base.gameObject);
 	}
 
 	public void StoreButton()
 	{
-		SingeltonBase<SoundManager>.Instance.PlayAudio();
-		SingeltonBase<GAManager>.Instance.LogDesignEvent("MainMenu:Shop");
-		if (SingeltonBase<GameManager>.Instance.GetPreviousGameState() == GameManager.GameState.CRASHED)
+		SoundManager.Instance.PlayAudio();
+		GAManager.Instance.LogDesignEvent("MainMenu:Shop");
+		if (GameManager.Instance.GetPreviousGameState() == GameManager.GameState.CRASHED)
 		{
 			UnityEngine.Object.Destroy(base.gameObject);
 			Resources.UnloadUnusedAssets();
-			SingeltonBase<GameManager>.Instance.ChangeState(GameManager.SoundState.BUTTONCLICKSOUND, GameManager.GameState.CRASHED);
-			SingeltonBase<GameManager>.Instance.ChangeState(GameManager.SoundState.BUTTONCLICKSOUND, GameManager.GameState.STORE);
+			GameManager.Instance.ChangeState(GameManager.SoundState.BUTTONCLICKSOUND, GameManager.GameState.CRASHED);
+			GameManager.Instance.ChangeState(GameManager.SoundState.BUTTONCLICKSOUND, GameManager.GameState.STORE);
 		}
-		else if (SingeltonBase<GameManager>.Instance.GetPreviousGameState() == GameManager.GameState.LEVELOUTOFTIME)
+		else if (GameManager.Instance.GetPreviousGameState() == GameManager.GameState.LEVELOUTOFTIME)
 		{
 			UnityEngine.Object.Destroy(base.gameObject);
 			Resources.UnloadUnusedAssets();
-			SingeltonBase<GameManager>.Instance.ChangeState(GameManager.SoundState.BUTTONCLICKSOUND, GameManager.GameState.LEVELOUTOFTIME);
-			SingeltonBase<GameManager>.Instance.ChangeState(GameManager.SoundState.BUTTONCLICKSOUND, GameManager.GameState.STORE);
+			GameManager.Instance.ChangeState(GameManager.SoundState.BUTTONCLICKSOUND, GameManager.GameState.LEVELOUTOFTIME);
+			GameManager.Instance.ChangeState(GameManager.SoundState.BUTTONCLICKSOUND, GameManager.GameState.STORE);
 		}
-		else if (SingeltonBase<GameManager>.Instance.GetPreviousGameState() == GameManager.GameState.VEHICLESELECTIONMENU || SingeltonBase<GameManager>.Instance.GetPreviousGameState() == GameManager.GameState.LEVELSELECTIONMENU)
+		else if (GameManager.Instance.GetPreviousGameState() == GameManager.GameState.VEHICLESELECTIONMENU || GameManager.Instance.GetPreviousGameState() == GameManager.GameState.LEVELSELECTIONMENU)
 		{
 			// The vehicle menu (or level selection) stays open here; only the current state is set
 			// before switching to the store, so the store's back returns to that screen.
-			SingeltonBase<GameManager>.Instance.SetCurrentGameState(SingeltonBase<GameManager>.Instance.GetPreviousGameState());
-			SingeltonBase<GameManager>.Instance.ChangeState(GameManager.SoundState.BUTTONCLICKSOUND, GameManager.GameState.STORE);
+			GameManager.Instance.SetCurrentGameState(GameManager.Instance.GetPreviousGameState());
+			GameManager.Instance.ChangeState(GameManager.SoundState.BUTTONCLICKSOUND, GameManager.GameState.STORE);
 		}
-		else if (SingeltonBase<GameManager>.Instance.GetPreviousGameState() == GameManager.GameState.EPISODEMENU)
+		else if (GameManager.Instance.GetPreviousGameState() == GameManager.GameState.EPISODEMENU)
 		{
 			UnityEngine.Object.Destroy(GameObject.FindGameObjectWithTag("EpisodeMenu"));
 			Resources.UnloadUnusedAssets();
-			SingeltonBase<GameManager>.Instance.ChangeState(GameManager.SoundState.BUTTONCLICKSOUND, GameManager.GameState.EPISODEMENU);
-			SingeltonBase<GameManager>.Instance.ChangeState(GameManager.SoundState.BUTTONCLICKSOUND, GameManager.GameState.STORE);
+			GameManager.Instance.ChangeState(GameManager.SoundState.BUTTONCLICKSOUND, GameManager.GameState.EPISODEMENU);
+			GameManager.Instance.ChangeState(GameManager.SoundState.BUTTONCLICKSOUND, GameManager.GameState.STORE);
 		}
-		else if (SingeltonBase<GameManager>.Instance.GetPreviousGameState() == GameManager.GameState.MODESELECTIONMENU)
+		else if (GameManager.Instance.GetPreviousGameState() == GameManager.GameState.MODESELECTIONMENU)
 		{
 			UnityEngine.Object.Destroy(GameObject.FindGameObjectWithTag("ModeSelectionMenu"));
 			Resources.UnloadUnusedAssets();
-			SingeltonBase<GameManager>.Instance.ChangeState(GameManager.SoundState.BUTTONCLICKSOUND, GameManager.GameState.MODESELECTIONMENU);
-			SingeltonBase<GameManager>.Instance.ChangeState(GameManager.SoundState.BUTTONCLICKSOUND, GameManager.GameState.STORE);
+			GameManager.Instance.ChangeState(GameManager.SoundState.BUTTONCLICKSOUND, GameManager.GameState.MODESELECTIONMENU);
+			GameManager.Instance.ChangeState(GameManager.SoundState.BUTTONCLICKSOUND, GameManager.GameState.STORE);
 		}
 		else
 		{
 			UnityEngine.Object.Destroy(base.gameObject);
-			SingeltonBase<GameManager>.Instance.ChangeState(GameManager.SoundState.BUTTONCLICKSOUND, GameManager.GameState.STORE);
+			GameManager.Instance.ChangeState(GameManager.SoundState.BUTTONCLICKSOUND, GameManager.GameState.STORE);
 		}
 	}
 }

@@ -53,17 +53,17 @@ public class LevelSelectionMenuListnerNew: MonoBehaviour
 			// 1-based.
 			if (UserPrefs.unlockLevelsArrays [UserPrefs.currentEpisode - 1] >= int.Parse (gameObject.name)) {
 				UserPrefs.currentLevel = int.Parse (gameObject.name);
-				SingeltonBase<GAManager>.Instance.LogDesignEvent ("LevelSelectionMenu:Level" + UserPrefs.currentLevel + ":Selected");
-				SingeltonBase<GameManager>.Instance.ChangeState (GameManager.SoundState.BUTTONCLICKSOUND);
-				SingeltonBase<MenuManager>.Instance.SwitchNextMenu ();
+				GAManager.Instance.LogDesignEvent ("LevelSelectionMenu:Level" + UserPrefs.currentLevel + ":Selected");
+				GameManager.Instance.ChangeState (GameManager.SoundState.BUTTONCLICKSOUND);
+				MenuManager.Instance.SwitchNextMenu ();
 			} else {
 				//If the level is not unlocked and if it is the next level, then offer to unlock it
 				if (CurrentLevelClicked - 1 == UserPrefs.unlockLevelsArrays [UserPrefs.currentEpisode - 1]) {
-					SingeltonBase<GameManager>.Instance.ChangeState (GameManager.SoundState.BUTTONCLICKSOUND, GameManager.GameState.LOCKEDLEVELUNLOCK);
+					GameManager.Instance.ChangeState (GameManager.SoundState.BUTTONCLICKSOUND, GameManager.GameState.LOCKEDLEVELUNLOCK);
 				}
 				else {
 					//If the level is not unlocked and if it is not the next level, then show the level locked message to the user
-					SingeltonBase<GameManager>.Instance.ChangeState (GameManager.SoundState.BUTTONCLICKSOUND, GameManager.GameState.LEVELNOTUNLOCKED);
+					GameManager.Instance.ChangeState (GameManager.SoundState.BUTTONCLICKSOUND, GameManager.GameState.LEVELNOTUNLOCKED);
 				}
 			}
 		}

@@ -21,8 +21,8 @@ public class LevelSelectionMenuManager : MonoBehaviour
 	{
 		if (UserPrefs.isSound)
 		{
-			SingeltonBase<GameManager>.Instance.ChangeState(GameManager.SoundState.UNMUTESOUND);
-			SingeltonBase<SoundManager>.Instance.PlayAudio();
+			GameManager.Instance.ChangeState(GameManager.SoundState.UNMUTESOUND);
+			SoundManager.Instance.PlayAudio();
 		}
 		RefreshStatus ();
 	}
@@ -52,19 +52,19 @@ public class LevelSelectionMenuManager : MonoBehaviour
 	public void Back()
 	{
 
-		SingeltonBase<GameManager>.Instance.ChangeState(GameManager.SoundState.BUTTONCLICKSOUND);
-		SingeltonBase<MenuManager>.Instance.SwitchPreviousMenu ();
+		GameManager.Instance.ChangeState(GameManager.SoundState.BUTTONCLICKSOUND);
+		MenuManager.Instance.SwitchPreviousMenu ();
 	}
 	
 	public void Shop()
 	{
 		Resources.UnloadUnusedAssets ();
-		SingeltonBase<GameManager>.Instance.ChangeState(GameManager.SoundState.BUTTONCLICKSOUND, GameManager.GameState.STORE);
+		GameManager.Instance.ChangeState(GameManager.SoundState.BUTTONCLICKSOUND, GameManager.GameState.STORE);
 	}
 
 	public void UnlockAllLevels()
 	{
-		SingeltonBase<GameManager>.Instance.ChangeState (GameManager.GameState.UNLOCKALLLEVELS);
+		GameManager.Instance.ChangeState (GameManager.GameState.UNLOCKALLLEVELS);
 	}
 
 	public void LeftPanel()

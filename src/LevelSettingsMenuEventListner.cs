@@ -38,14 +38,14 @@ public class LevelSettingsMenuEventListner : MonoBehaviour {
 
 	public void ShowShopMenu()
 	{
-		SingeltonBase<GAManager>.Instance.LogDesignEvent("MainMenu:Shop");
-		SingeltonBase<GameManager>.Instance.ChangeState(GameManager.SoundState.BUTTONCLICKSOUND, GameManager.GameState.STORE);
+		GAManager.Instance.LogDesignEvent("MainMenu:Shop");
+		GameManager.Instance.ChangeState(GameManager.SoundState.BUTTONCLICKSOUND, GameManager.GameState.STORE);
 	}
 
 	public void HideMenu()
 	{
 		Resources.UnloadUnusedAssets ();
-		SingeltonBase<GameManager>.Instance.ChangeState(GameManager.SoundState.BUTTONCLICKSOUND, GameManager.GameState.MAINMENU);
+		GameManager.Instance.ChangeState(GameManager.SoundState.BUTTONCLICKSOUND, GameManager.GameState.MAINMENU);
 	}
 
 	/// <summary>
@@ -55,21 +55,21 @@ public class LevelSettingsMenuEventListner : MonoBehaviour {
 	public void ChangeControlToSteer()
 	{
 		UserPrefs.accelerometerFactor = 0;
-		SingeltonBase<GAManager>.Instance.LogDesignEvent("SettingsMenu:Controls:Steer");
+		GAManager.Instance.LogDesignEvent("SettingsMenu:Controls:Steer");
 		InitializeControls ();
 	}
 
 	public void ChangeControlToTilt()
 	{
 		UserPrefs.accelerometerFactor = 1;
-		SingeltonBase<GAManager>.Instance.LogDesignEvent("SettingsMenu:Controls:Tilt");
+		GAManager.Instance.LogDesignEvent("SettingsMenu:Controls:Tilt");
 		InitializeControls ();
 	}
 
 	public void ChangeControlToTouch()
 	{
 		UserPrefs.accelerometerFactor = 2;
-		SingeltonBase<GAManager>.Instance.LogDesignEvent("SettingsMenu:Controls:Touch");
+		GAManager.Instance.LogDesignEvent("SettingsMenu:Controls:Touch");
 		InitializeControls ();
 	}
 	
@@ -77,7 +77,7 @@ public class LevelSettingsMenuEventListner : MonoBehaviour {
 	{
 		if (UserPrefs.isSound)
 		{
-			SingeltonBase<GameManager>.Instance.ChangeState(GameManager.SoundState.MUTESOUND);
+			GameManager.Instance.ChangeState(GameManager.SoundState.MUTESOUND);
 			// While muted, the button plays its own click sound, because the manager's sound is
 			// off.
 			soundBtn.GetComponent<UIPlaySound>().enabled = true;
@@ -86,7 +86,7 @@ public class LevelSettingsMenuEventListner : MonoBehaviour {
 		} 
 		else 
 		{
-			SingeltonBase<GameManager>.Instance.ChangeState(GameManager.SoundState.UNMUTESOUND);
+			GameManager.Instance.ChangeState(GameManager.SoundState.UNMUTESOUND);
 			UserPrefs.isSound = true;
 			soundBtn.GetComponent<UIPlaySound>().enabled = false;
 		soundBtn.GetComponentInChildren<UISprite>().spriteName = "on";
@@ -167,17 +167,17 @@ public class LevelSettingsMenuEventListner : MonoBehaviour {
 
 	public void ChangeRestoHigh(){
 		UserPrefs.resolution = 0;
-		SingeltonBase<GAManager>.Instance.LogDesignEvent("SettingsMenu:Graphics:High");
+		GAManager.Instance.LogDesignEvent("SettingsMenu:Graphics:High");
 		ChangeRes ();
 	}
 	public void ChangeRestoMed(){
 		UserPrefs.resolution = 1;
-		SingeltonBase<GAManager>.Instance.LogDesignEvent("SettingsMenu:Graphics:Med");
+		GAManager.Instance.LogDesignEvent("SettingsMenu:Graphics:Med");
 		ChangeRes ();
 	}
 	public void ChangeRestoLow(){
 		UserPrefs.resolution = 2;
-		SingeltonBase<GAManager>.Instance.LogDesignEvent("SettingsMenu:Graphics:Low");
+		GAManager.Instance.LogDesignEvent("SettingsMenu:Graphics:Low");
 		ChangeRes ();
 	}
 

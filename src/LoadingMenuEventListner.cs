@@ -14,7 +14,7 @@ public class LoadingMenuEventListner : MonoBehaviour
 	/// </summary>
 	void Awake()
 	{
-		SingeltonBase<SoundManager>.Instance.StopAudio();
+		SoundManager.Instance.StopAudio();
 		UserPrefs.isloading = true;
 		if (UserPrefs.isMusic)
 		{
@@ -26,7 +26,7 @@ public class LoadingMenuEventListner : MonoBehaviour
 	void Start ()
 	{
 		UserPrefs.isloading = true;
-		SingeltonBase<GameManager>.Instance.ChangeState(GameManager.SoundState.MUTESOUND);
+		GameManager.Instance.ChangeState(GameManager.SoundState.MUTESOUND);
 		// The object survives the scene switch so that the coroutine can finish after the new
 		// level loads. It destroys itself afterwards.
 		DontDestroyOnLoad (gameObject);
@@ -39,7 +39,7 @@ public class LoadingMenuEventListner : MonoBehaviour
 
 	void OnDestroy()
 	{
-		SingeltonBase<SoundManager>.Instance.PlayAudio();
+		SoundManager.Instance.PlayAudio();
 		UserPrefs.isloading = false;
 	}
 
@@ -71,10 +71,10 @@ public class LoadingMenuEventListner : MonoBehaviour
 		yield return new WaitForSeconds (2.0f);
 		if(UserPrefs.isSound)
 		{
-			SingeltonBase<GameManager>.Instance.ChangeState(GameManager.SoundState.UNMUTESOUND);
-			SingeltonBase<SoundManager>.Instance.PlayAudio();
+			GameManager.Instance.ChangeState(GameManager.SoundState.UNMUTESOUND);
+			SoundManager.Instance.PlayAudio();
 		}
-							SingeltonBase<GameManager>.Instance.ChangeState(GameManager.GameState.GAMEPLAY);
+							GameManager.Instance.ChangeState(GameManager.GameState.GAMEPLAY);
 		DebugNew.LogError("Scene Loaded, Change to Gameplay");
 		Destroy (gameObject);
 	}
@@ -85,7 +85,7 @@ public class LoadingMenuEventListner : MonoBehaviour
 	/// </summary>
 	public void OnTouchToStartPress()
 	{
-		SingeltonBase<GameManager>.Instance.ChangeState(GameManager.GameState.GAMEPLAY);
+		GameManager.Instance.ChangeState(GameManager.GameState.GAMEPLAY);
 		
 		//destroy
 		Destroy(gameObject);

@@ -14,7 +14,7 @@ public class NewVehicleUnlockedListner : MonoBehaviour
 	public void OnClickCross()
 	{
 		// Returns to the state that opened the notice before removing it.
-		SingeltonBase<GameManager>.Instance.ChangeState(SingeltonBase<GameManager>.Instance.GetPreviousGameState());
+		GameManager.Instance.ChangeState(GameManager.Instance.GetPreviousGameState());
 		UnityEngine.Object.Destroy(base.gameObject);
 	}
 }

@@ -4,19 +4,19 @@ public class OutOfTimeEventListner : MonoBehaviour
 {
 	private void OnDestroy()
 	{
-		SingeltonBase<SubMenusManager>.Instance.EnableHud();
+		SubMenusManager.Instance.EnableHud();
 	}
 
 	private void Start()
 	{
-		SingeltonBase<SubMenusManager>.Instance.DisableHud();
+		SubMenusManager.Instance.DisableHud();
 		// On the last level the popup is hidden right away, but the HUD is still disabled and the
 		// background still enabled.
 		if (UserPrefs.currentLevel + 1 > 18)
 		{
 			NGUITools.SetActive(base.gameObject, false);
 		}
-		SingeltonBase<SubMenusManager>.Instance.EnableBackground();
+		SubMenusManager.Instance.EnableBackground();
 		// isAudioDisabled marks that this screen muted the sound, so each exit button restores it
 		// only in that case.
 		if (UserPrefs.isSound)
@@ -59,9 +59,9 @@ public class OutOfTimeEventListner : MonoBehaviour
 
 	public void btnHomeClicked()
 	{
-		SingeltonBase<GameManager>.Instance.ChangeState(GameManager.GameState.SHOWAD);
-		SingeltonBase<GameManager>.Instance.ChangeState(GameManager.GameState.GAMEPLAYEXIT);
-		SingeltonBase<GameManager>.Instance.ChangeState(GameManager.SoundState.BUTTONCLICKSOUND, GameManager.GameState.VEHICLESELECTIONMENU);
+		GameManager.Instance.ChangeState(GameManager.GameState.SHOWAD);
+		GameManager.Instance.ChangeState(GameManager.GameState.GAMEPLAYEXIT);
+		GameManager.Instance.ChangeState(GameManager.SoundState.BUTTONCLICKSOUND, GameManager.GameState.VEHICLESELECTIONMENU);
 		if (UserPrefs.isAudioDisabled)
 		{
 			UserPrefs.isSound = true;
@@ -71,11 +71,11 @@ public class OutOfTimeEventListner : MonoBehaviour
 
 	public void btnRestartClicked()
 	{
-		SingeltonBase<GameManager>.Instance.ChangeState(GameManager.GameState.SHOWAD);
+		GameManager.Instance.ChangeState(GameManager.GameState.SHOWAD);
 		Time.timeScale = 1f;
-		SingeltonBase<SubMenusManager>.Instance.DestroyHud();
+		SubMenusManager.Instance.DestroyHud();
 		Resources.UnloadUnusedAssets();
-		SingeltonBase<GameManager>.Instance.ChangeState(GameManager.SoundState.BUTTONCLICKSOUND, GameManager.GameState.GAMEPLAY);
+		GameManager.Instance.ChangeState(GameManager.SoundState.BUTTONCLICKSOUND, GameManager.GameState.GAMEPLAY);
 		if (UserPrefs.isAudioDisabled)
 		{
 			UserPrefs.isSound = true;
@@ -87,7 +87,7 @@ public class OutOfTimeEventListner : MonoBehaviour
 
 	public void btnSkipClicked()
 	{
-		SingeltonBase<GameManager>.Instance.ChangeState(GameManager.SoundState.BUTTONCLICKSOUND, GameManager.GameState.LEVELSKIP);
+		GameManager.Instance.ChangeState(GameManager.SoundState.BUTTONCLICKSOUND, GameManager.GameState.LEVELSKIP);
 	}
 
 	public void purchaseFuel(int price, int fuel)
@@ -96,16 +96,16 @@ public class OutOfTimeEventListner : MonoBehaviour
 		// 2,000-coin purchase instead.
 		if (UserPrefs.totalCoins > price)
 		{
-			SingeltonBase<GAManager>.Instance.LogDesignEvent("CoinCons:LevelTimeUp:Boost:tb" + price + ":Lvl#" + UserPrefs.currentLevel);
-			SingeltonBase<GameManager>.Instance.SubtractCoins(price);
-			SingeltonBase<GameManager>.Instance.AddTime(fuel);
+			GAManager.Instance.LogDesignEvent("CoinCons:LevelTimeUp:Boost:tb" + price + ":Lvl#" + UserPrefs.currentLevel);
+			GameManager.Instance.SubtractCoins(price);
+			GameManager.Instance.AddTime(fuel);
 			UserPrefs.Save();
 			Resources.UnloadUnusedAssets();
-			SingeltonBase<GameManager>.Instance.ChangeState(GameManager.SoundState.BUTTONCLICKSOUND, GameManager.GameState.GAMEPLAY);
+			GameManager.Instance.ChangeState(GameManager.SoundState.BUTTONCLICKSOUND, GameManager.GameState.GAMEPLAY);
 		}
 		else
 		{
-			SingeltonBase<GameManager>.Instance.PurchasePackage("com.brilaro.monster.truck.derby.2000coins");
+			GameManager.Instance.PurchasePackage("com.brilaro.monster.truck.derby.2000coins");
 		}
 	}
 }

@@ -38,7 +38,7 @@ public class PauseMenuEventListner : MonoBehaviour {
 	/// OnDisable.
 	/// </summary>
 	void Start () {
-		SingeltonBase<SubMenusManager>.Instance.DisableHud ();
+		SubMenusManager.Instance.DisableHud ();
 		// isSoundChanged makes the mute happen once, so OnEnable and Start together cannot stack,
 		// and a later unmute restores exactly one change.
 		if (!isSoundChanged) {
@@ -102,11 +102,11 @@ public class PauseMenuEventListner : MonoBehaviour {
 
 		// Restarts the engine sound and the unmute state only if the player has sound on.
 		if (UserPrefs.isSound) {
-			SingeltonBase<SoundManager>.Instance.PlayVehicleSound();
-			SingeltonBase<GameManager>.Instance.ChangeState(GameManager.SoundState.UNMUTESOUND);
+			SoundManager.Instance.PlayVehicleSound();
+			GameManager.Instance.ChangeState(GameManager.SoundState.UNMUTESOUND);
 		}
 
-		SingeltonBase<SubMenusManager>.Instance.EnableHud ();
+		SubMenusManager.Instance.EnableHud ();
 	}
 
 	/// <summary>
@@ -133,14 +133,14 @@ public class PauseMenuEventListner : MonoBehaviour {
 
 	public void ToggleSound(){
 		if (UserPrefs.isSound) {
-			SingeltonBase<GameManager>.Instance.ChangeState (GameManager.SoundState.MUTESOUND);
+			GameManager.Instance.ChangeState (GameManager.SoundState.MUTESOUND);
 			// The click sound component is enabled while muted and disabled while unmuted. This is
 			// the reverse of the sound setting.
 			soundBtn.GetComponent<UIPlaySound> ().enabled = true;
 			UserPrefs.isSound = false;
 			soundBtn.GetComponentInChildren<UISprite>().spriteName="off";
 		} else {
-			SingeltonBase<GameManager>.Instance.ChangeState (GameManager.SoundState.UNMUTESOUND);
+			GameManager.Instance.ChangeState (GameManager.SoundState.UNMUTESOUND);
 			UserPrefs.isSound = true;
 			soundBtn.GetComponent<UIPlaySound>().enabled=false;
 			soundBtn.GetComponentInChildren<UISprite>().spriteName="on";
@@ -194,14 +194,14 @@ public class PauseMenuEventListner : MonoBehaviour {
 	public void onClickRestart()
 	{
 		// Requests the ad before time is resumed and the HUD is torn down.
-		SingeltonBase<GameManager> .Instance.ChangeState(GameManager.GameState.SHOWAD);
+		GameManager.Instance.ChangeState(GameManager.GameState.SHOWAD);
 		UserPrefs.Save ();
 		// timeScale is 1 again before loading, since the pause leaves it stopped.
 		Time.timeScale = 1.0f;
 		Resources.UnloadUnusedAssets ();
-		SingeltonBase<SubMenusManager> .Instance.DestroyHud();
+		SubMenusManager.Instance.DestroyHud();
 		Resources.UnloadUnusedAssets ();
-		SingeltonBase<GameManager> .Instance.ChangeState (GameManager.SoundState.BUTTONCLICKSOUND, GameManager.GameState.LOADING);
+		GameManager.Instance.ChangeState (GameManager.SoundState.BUTTONCLICKSOUND, GameManager.GameState.LOADING);
 		// A temporary audio disable turns sound back on when leaving the pause. The same block
 		// appears in every exit path.
 		if (UserPrefs.isAudioDisabled) {
@@ -215,7 +215,7 @@ public class PauseMenuEventListner : MonoBehaviour {
 	public void onClickResume() {
 		UserPrefs.Save ();
 		Time.timeScale = 1.0f;
-		SingeltonBase<GameManager>.Instance.ChangeState (GameManager.SoundState.BUTTONCLICKSOUND, SingeltonBase<GameManager>.Instance.GetPreviousGameState ());
+		GameManager.Instance.ChangeState (GameManager.SoundState.BUTTONCLICKSOUND, GameManager.Instance.GetPreviousGameState ());
 		if (UserPrefs.isAudioDisabled) {
 			UserPrefs.isSound = true;
 			UserPrefs.isAudioDisabled = false;
@@ -224,12 +224,12 @@ public class PauseMenuEventListner : MonoBehaviour {
 	
 	public void onClickExit()
 	{
-		SingeltonBase<GameManager> .Instance.ChangeState(GameManager.GameState.SHOWAD);
+		GameManager.Instance.ChangeState(GameManager.GameState.SHOWAD);
 		Time.timeScale = 1.0f;
-		SingeltonBase<SoundManager>.Instance.vehicleEngineSoundSource.volume = 0;
+		SoundManager.Instance.vehicleEngineSoundSource.volume = 0;
 		Resources.UnloadUnusedAssets ();
-		SingeltonBase<GameManager> .Instance.ChangeState (GameManager.GameState.GAMEPLAYEXIT);
-		SingeltonBase<GameManager> .Instance.ChangeState (GameManager.SoundState.BUTTONCLICKSOUND, GameManager.GameState.MAINMENU);
+		GameManager.Instance.ChangeState (GameManager.GameState.GAMEPLAYEXIT);
+		GameManager.Instance.ChangeState (GameManager.SoundState.BUTTONCLICKSOUND, GameManager.GameState.MAINMENU);
 		if (UserPrefs.isAudioDisabled) {
 			UserPrefs.isSound = true;
 			UserPrefs.isAudioDisabled = false;
@@ -238,12 +238,12 @@ public class PauseMenuEventListner : MonoBehaviour {
 
 	public void onClickBuy()
 	{
-		SingeltonBase<GameManager> .Instance.ChangeState(GameManager.GameState.SHOWAD);
+		GameManager.Instance.ChangeState(GameManager.GameState.SHOWAD);
 		Time.timeScale = 1.0f;
-		SingeltonBase<SoundManager>.Instance.vehicleEngineSoundSource.volume = 0;
+		SoundManager.Instance.vehicleEngineSoundSource.volume = 0;
 		Resources.UnloadUnusedAssets ();
-		SingeltonBase<GameManager> .Instance.ChangeState (GameManager.GameState.GAMEPLAYEXIT);
-		SingeltonBase<GameManager> .Instance.ChangeState (GameManager.SoundState.BUTTONCLICKSOUND, GameManager.GameState.VEHICLESELECTIONMENU);
+		GameManager.Instance.ChangeState (GameManager.GameState.GAMEPLAYEXIT);
+		GameManager.Instance.ChangeState (GameManager.SoundState.BUTTONCLICKSOUND, GameManager.GameState.VEHICLESELECTIONMENU);
 		if (UserPrefs.isAudioDisabled) {
 			UserPrefs.isSound = true;
 			UserPrefs.isAudioDisabled = false;

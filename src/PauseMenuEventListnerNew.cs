@@ -19,7 +19,7 @@ public class PauseMenuEventListnerNew : MonoBehaviour {
 	private string[] vehicleSpritesNames={"01","02","03","04","05"};
 
 	void Start () {
-		SingeltonBase<SubMenusManager>.Instance.DisableHud ();
+		SubMenusManager.Instance.DisableHud ();
 		// Mutes without a guard flag. Each exit handler restores volume only when sound is
 		// enabled.
 		AudioListener.volume = 0f;
@@ -51,7 +51,7 @@ public class PauseMenuEventListnerNew : MonoBehaviour {
 	}
 
 	void OnDestroy() {
-		SingeltonBase<SubMenusManager>.Instance.EnableHud ();
+		SubMenusManager.Instance.EnableHud ();
 	}
 
 	void Update () {
@@ -59,18 +59,18 @@ public class PauseMenuEventListnerNew : MonoBehaviour {
 
 	public void onClickRestart()
 	{
-		SingeltonBase<GameManager> .Instance.ChangeState(GameManager.GameState.SHOWAD);
+		GameManager.Instance.ChangeState(GameManager.GameState.SHOWAD);
 		UserPrefs.Save ();
 		Time.timeScale = 1.0f;
 		Resources.UnloadUnusedAssets ();
 		// The HUD found by tag is destroyed before the scene reload.
 		Destroy (GameObject.FindGameObjectWithTag ("Hud"));
 		Resources.UnloadUnusedAssets ();
-		SingeltonBase<GameManager> .Instance.ChangeState (GameManager.SoundState.BUTTONCLICKSOUND, GameManager.GameState.GAMEPLAY);
+		GameManager.Instance.ChangeState (GameManager.SoundState.BUTTONCLICKSOUND, GameManager.GameState.GAMEPLAY);
 		if (UserPrefs.isSound) {
 			AudioListener.volume = 1; 
 		}
-		SingeltonBase<GAManager>.Instance.LogDesignEvent ("PauseMenu:Restart");
+		GAManager.Instance.LogDesignEvent ("PauseMenu:Restart");
 		// Reloads the current scene to restart the race.
 		Application.LoadLevel(Application.loadedLevel);
 	}
@@ -81,21 +81,21 @@ public class PauseMenuEventListnerNew : MonoBehaviour {
 		if (UserPrefs.isSound) {
 			AudioListener.volume = 1; 
 		}
-		SingeltonBase<GameManager> .Instance.ChangeState(GameManager.SoundState.BUTTONCLICKSOUND, SingeltonBase<GameManager>.Instance.GetPreviousGameState() );
-		SingeltonBase<GAManager>.Instance.LogDesignEvent ("PauseMenu:Resume");
+		GameManager.Instance.ChangeState(GameManager.SoundState.BUTTONCLICKSOUND, GameManager.Instance.GetPreviousGameState() );
+		GAManager.Instance.LogDesignEvent ("PauseMenu:Resume");
 	}
 
 	public void onClickExit()
 	{
 		Time.timeScale = 1.0f;
-		SingeltonBase<SoundManager>.Instance.vehicleEngineSoundSource.volume = 0;
+		SoundManager.Instance.vehicleEngineSoundSource.volume = 0;
 		Resources.UnloadUnusedAssets ();
-		SingeltonBase<GameManager> .Instance.ChangeState (GameManager.GameState.GAMEPLAYEXIT);
-		SingeltonBase<GameManager> .Instance.ChangeState (GameManager.SoundState.BUTTONCLICKSOUND, GameManager.GameState.VEHICLESELECTIONMENU);
+		GameManager.Instance.ChangeState (GameManager.GameState.GAMEPLAYEXIT);
+		GameManager.Instance.ChangeState (GameManager.SoundState.BUTTONCLICKSOUND, GameManager.GameState.VEHICLESELECTIONMENU);
 		if (UserPrefs.isSound) {
 			AudioListener.volume = 1; 
 		}
-		SingeltonBase<GAManager>.Instance.LogDesignEvent ("PauseMenu:Abort");
+		GAManager.Instance.LogDesignEvent ("PauseMenu:Abort");
 		// The state is set to vehicle selection before the menu scene loads.
 		Application.LoadLevel("MenusScene");
 	}
@@ -131,21 +131,21 @@ public class PauseMenuEventListnerNew : MonoBehaviour {
 	public void ChangeControlToSteer()
 	{
 		UserPrefs.accelerometerFactor=0;
-		SingeltonBase<GAManager>.Instance.LogDesignEvent ("PauseMenu:Controls:Steer");
+		GAManager.Instance.LogDesignEvent ("PauseMenu:Controls:Steer");
 		InitializeControls();
 	}
 	
 	public void ChangeControlToTilt()
 	{
 		UserPrefs.accelerometerFactor=1;
-		SingeltonBase<GAManager>.Instance.LogDesignEvent ("PauseMenu:Controls:Tilt");
+		GAManager.Instance.LogDesignEvent ("PauseMenu:Controls:Tilt");
 		InitializeControls();
 	}
 	
 	public void ChangeControlToTouch()
 	{
 		UserPrefs.accelerometerFactor=2;
-		SingeltonBase<GAManager>.Instance.LogDesignEvent ("PauseMenu:Controls:Touch");
+		GAManager.Instance.LogDesignEvent ("PauseMenu:Controls:Touch");
 		InitializeControls();
 	}
 	
@@ -154,12 +154,12 @@ public class PauseMenuEventListnerNew : MonoBehaviour {
 			UserPrefs.isSound = false;
 			AudioListener.volume = 0;
 			soundBtn.GetComponentInChildren<UISprite>().spriteName="sound-off";
-			SingeltonBase<GameManager> .Instance.ChangeState (GameManager.SoundState.MUTESOUND);
+			GameManager.Instance.ChangeState (GameManager.SoundState.MUTESOUND);
 		} else {
 			UserPrefs.isSound = true;
 			AudioListener.volume = 1;
 			soundBtn.GetComponentInChildren<UISprite>().spriteName="sound-on";
-			SingeltonBase<GameManager> .Instance.ChangeState (GameManager.SoundState.UNMUTESOUND);
+			GameManager.Instance.ChangeState (GameManager.SoundState.UNMUTESOUND);
 		}
 		UserPrefs.Save ();
 	}

@@ -9,7 +9,7 @@ public class RateUsLocalize : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
-		SingeltonBase<SubMenusManager>.Instance.EnableBackground ();
+		SubMenusManager.Instance.EnableBackground ();
 	}
 
 	/// <summary>
@@ -17,11 +17,11 @@ public class RateUsLocalize : MonoBehaviour {
 	/// </summary>
 	public void NeverClicked(){
 		UserPrefs.isRatesUS = true;
-		SingeltonBase<GameManager> .Instance.ChangeState (GameManager.SoundState.BUTTONCLICKSOUND,GameManager.GameState.LEVELCOMPLETE);
+		GameManager.Instance.ChangeState (GameManager.SoundState.BUTTONCLICKSOUND,GameManager.GameState.LEVELCOMPLETE);
 	}
 
 	public void SkipClicked(){
-		SingeltonBase<GameManager> .Instance.ChangeState (GameManager.SoundState.BUTTONCLICKSOUND,GameManager.GameState.LEVELCOMPLETE);
+		GameManager.Instance.ChangeState (GameManager.SoundState.BUTTONCLICKSOUND,GameManager.GameState.LEVELCOMPLETE);
 	}
 
 	public void ReviewClicked(){
@@ -30,7 +30,7 @@ public class RateUsLocalize : MonoBehaviour {
 	}
 
 	public void LaterClicked(){
-		SingeltonBase<GameManager> .Instance.ChangeState (GameManager.SoundState.BUTTONCLICKSOUND,GameManager.GameState.LEVELCOMPLETE);
+		GameManager.Instance.ChangeState (GameManager.SoundState.BUTTONCLICKSOUND,GameManager.GameState.LEVELCOMPLETE);
 	}
 	
 	// Update is called once per frame
@@ -84,6 +84,6 @@ public class RateUsLocalize : MonoBehaviour {
 		}
 		UserPrefs.isRatesUS = true;
 		Resources.UnloadUnusedAssets ();
-		SingeltonBase<GameManager> .Instance.ChangeState (GameManager.SoundState.BUTTONCLICKSOUND,GameManager.GameState.LEVELCOMPLETE);
+		GameManager.Instance.ChangeState (GameManager.SoundState.BUTTONCLICKSOUND,GameManager.GameState.LEVELCOMPLETE);
 	}
 }

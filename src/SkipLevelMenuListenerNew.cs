@@ -8,11 +8,11 @@ public class SkipLevelMenuListenerNew : MonoBehaviour {
 	public UILabel coinslbl;
 	// Use this for initialization
 	void Start () {
-		SingeltonBase<SubMenusManager>.Instance.DisableHud ();
+		SubMenusManager.Instance.DisableHud ();
 		coinslbl.text = (500).ToString();
 	}
 	void OnDestroy() {
-		SingeltonBase<SubMenusManager>.Instance.EnableHud ();	
+		SubMenusManager.Instance.EnableHud ();	
 	}
 	// Update is called once per frame
 	void Update () {
@@ -20,33 +20,33 @@ public class SkipLevelMenuListenerNew : MonoBehaviour {
 	}
 
 	public void onClickNo() {
-		SingeltonBase<SoundManager>.Instance.PlayAudio();
+		SoundManager.Instance.PlayAudio();
 		Resources.UnloadUnusedAssets ();
 		// With OUTOFCOINS as the previous state, "No" would go back to the out-of-coins popup.
 		// Mapping it to CRASHED returns to the crash screen instead.
-		if (SingeltonBase<GameManager> .Instance.GetPreviousGameState() == GameManager.GameState.OUTOFCOINS) {
-			SingeltonBase<GameManager> .Instance.SetPreviousGameState(GameManager.GameState.CRASHED);
+		if (GameManager.Instance.GetPreviousGameState() == GameManager.GameState.OUTOFCOINS) {
+			GameManager.Instance.SetPreviousGameState(GameManager.GameState.CRASHED);
 		}
-		SingeltonBase<GameManager> .Instance.ChangeState (GameManager.SoundState.BUTTONCLICKSOUND, SingeltonBase<GameManager> .Instance.GetPreviousGameState ());
+		GameManager.Instance.ChangeState (GameManager.SoundState.BUTTONCLICKSOUND, GameManager.Instance.GetPreviousGameState ());
 	}
 
 	public void onClickSkip() {
-		SingeltonBase<SoundManager>.Instance.PlayAudio();
+		SoundManager.Instance.PlayAudio();
 		if (UserPrefs.totalCoins >= 500) {
 			SkipLevel();
 		} else {
 			// Records the shortfall for the out-of-coins screen. With 320 coins, CoinsReq is 180.
 			UserPrefs.CoinsReq=500-UserPrefs.totalCoins;
-			SingeltonBase<GameManager> .Instance.ChangeState (GameManager.GameState.OUTOFCOINS);
+			GameManager.Instance.ChangeState (GameManager.GameState.OUTOFCOINS);
 		}
 	}
 
 	private void SkipLevel()
 	{
-		SingeltonBase<GameManager>.Instance.SubtractCoins(500);
+		GameManager.Instance.SubtractCoins(500);
 		// currentLevel is 1-based, so starsAgainstLevel is indexed at currentLevel-1. The event is
 		// logged before the level counters change.
-		SingeltonBase<GAManager>.Instance.LogProgressionEvent (GameAnalyticsSDK.GAProgressionStatus.Complete, "indoor", "LevelSkipped", "Level"+UserPrefs.currentLevel,UserPrefs.starsAgainstLevel[UserPrefs.currentLevel-1]);
+		GAManager.Instance.LogProgressionEvent (GameAnalyticsSDK.GAProgressionStatus.Complete, "indoor", "LevelSkipped", "Level"+UserPrefs.currentLevel,UserPrefs.starsAgainstLevel[UserPrefs.currentLevel-1]);
 		// unlockLevelsArrays and currentEpisode are 1-based per episode. Only skipping the furthest
 		// unlocked level unlocks the next one; passing 18 wraps to level 1.
 		if (UserPrefs.unlockLevelsArrays [UserPrefs.currentEpisode - 1] == UserPrefs.currentLevel) {
@@ -66,10 +66,10 @@ public class SkipLevelMenuListenerNew : MonoBehaviour {
 		UserPrefs.currentLevel = UserPrefs.unlockLevelsArrays [UserPrefs.currentEpisode - 1];
 		UserPrefs.Save ();
 		Resources.UnloadUnusedAssets ();
-		SingeltonBase<GameManager> .Instance.ChangeState (GameManager.GameState.GAMEPLAYEXIT);
+		GameManager.Instance.ChangeState (GameManager.GameState.GAMEPLAYEXIT);
 		// GAMEPLAYEXIT comes before the ad request and the move to level selection.
-		SingeltonBase<GameManager> .Instance.ChangeState (GameManager.GameState.SHOWAD);
-		SingeltonBase<GameManager> .Instance.ChangeState (GameManager.SoundState.BUTTONCLICKSOUND, GameManager.GameState.LEVELSELECTIONMENU);
+		GameManager.Instance.ChangeState (GameManager.GameState.SHOWAD);
+		GameManager.Instance.ChangeState (GameManager.SoundState.BUTTONCLICKSOUND, GameManager.GameState.LEVELSELECTIONMENU);
 		if (UserPrefs.isAudioDisabled) {
 			UserPrefs.isSound = true;
 			UserPrefs.isAudioDisabled = false;
@@ -84,29 +84,29 @@ public class SkipLevelMenuListenerNew : MonoBehaviour {
 		}
 		if(UserPrefs.currentLevel + 1 > 18) {
 			if(UserPrefs.currentEpisode < UserPrefs.unlockLevelsArrays.Length) {
-				SingeltonBase<GameManager> .Instance.ChangeState (GameManager.GameState.GAMEPLAYEXIT);
-				SingeltonBase<GameManager> .Instance.ChangeState (GameManager.SoundState.BUTTONCLICKSOUND, GameManager.GameState.EPISODEUNLOCK);
+				GameManager.Instance.ChangeState (GameManager.GameState.GAMEPLAYEXIT);
+				GameManager.Instance.ChangeState (GameManager.SoundState.BUTTONCLICKSOUND, GameManager.GameState.EPISODEUNLOCK);
 				UserPrefs.episodeUnlockArray[UserPrefs.currentEpisode]=true;
 				UserPrefs.Save();
 			}
 			else {
-				SingeltonBase<GameManager> .Instance.ChangeState (GameManager.GameState.GAMEPLAYEXIT);
-				SingeltonBase<GameManager> .Instance.ChangeState (GameManager.SoundState.BUTTONCLICKSOUND, GameManager.GameState.MAINMENU);
+				GameManager.Instance.ChangeState (GameManager.GameState.GAMEPLAYEXIT);
+				GameManager.Instance.ChangeState (GameManager.SoundState.BUTTONCLICKSOUND, GameManager.GameState.MAINMENU);
 				Application.LoadLevel("MenusScene");
 			}
 		} else {
 			UserPrefs.currentLevel++;
 			UserPrefs.adCounter++;
-			if(SingeltonBase<MenuManager>.Instance.isVehicleMenuPresent) {
-				SingeltonBase<GameManager> .Instance.ChangeState (GameManager.GameState.GAMEPLAYEXIT);
-				SingeltonBase<GameManager> .Instance.ChangeState (GameManager.SoundState.BUTTONCLICKSOUND, GameManager.GameState.VEHICLESELECTIONMENU);
+			if(MenuManager.Instance.isVehicleMenuPresent) {
+				GameManager.Instance.ChangeState (GameManager.GameState.GAMEPLAYEXIT);
+				GameManager.Instance.ChangeState (GameManager.SoundState.BUTTONCLICKSOUND, GameManager.GameState.VEHICLESELECTIONMENU);
 				Application.LoadLevel("MenusScene");
 			}else {
 				Destroy (GameObject.FindGameObjectWithTag ("LevelSkip"));
 				Destroy (GameObject.FindGameObjectWithTag ("Hud"));
 				Resources.UnloadUnusedAssets ();
-				SingeltonBase<GameManager> .Instance.ChangeState (GameManager.SoundState.BUTTONCLICKSOUND, GameManager.GameState.GAMEPLAY);
-				StartCoroutine (SingeltonBase<MenuManager>.Instance.LoadScene (0f));
+				GameManager.Instance.ChangeState (GameManager.SoundState.BUTTONCLICKSOUND, GameManager.GameState.GAMEPLAY);
+				StartCoroutine (MenuManager.Instance.LoadScene (0f));
 			}
 		}
 	}

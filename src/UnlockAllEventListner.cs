@@ -26,9 +26,9 @@ public class UnlockAllEventListner : MonoBehaviour {
 	public void NoBtn()
 	{
 		if (isUnlockLevelPrefab) {
-			SingeltonBase<GameManager> .Instance.ChangeState (GameManager.GameState.LEVELSELECTIONMENU);
+			GameManager.Instance.ChangeState (GameManager.GameState.LEVELSELECTIONMENU);
 		} else {
-			SingeltonBase<GameManager> .Instance.ChangeState (GameManager.GameState.MAINMENU);
+			GameManager.Instance.ChangeState (GameManager.GameState.MAINMENU);
 		}
 	}
 }

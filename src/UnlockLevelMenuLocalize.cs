@@ -26,7 +26,7 @@ public class UnlockLevelMenuLocalize : MonoBehaviour {
 
 	public void btnCloseClicked()
 	{
-		SingeltonBase<GameManager> .Instance.ChangeState (GameManager.SoundState.BUTTONCLICKSOUND, GameManager.GameState.LEVELSELECTIONMENU);
+		GameManager.Instance.ChangeState (GameManager.SoundState.BUTTONCLICKSOUND, GameManager.GameState.LEVELSELECTIONMENU);
 	}
 
 	public void bttnUnlockClicked()

@@ -15,7 +15,7 @@ public class UnlockModesEventListner : MonoBehaviour {
 	}
 
 	public void onClickCancel(){
-		SingeltonBase<GameManager>.Instance.ChangeState (GameManager.SoundState.BUTTONCLICKSOUND, SingeltonBase<GameManager>.Instance.GetPreviousGameState ());
+		GameManager.Instance.ChangeState (GameManager.SoundState.BUTTONCLICKSOUND, GameManager.Instance.GetPreviousGameState ());
 	}
 	public void onClickWatchVideo() {
 		// The rewarded flag must be set before ShowAd.

@@ -18,27 +18,27 @@ public class VehicleUpgradeConfirmationListener : MonoBehaviour {
 	/// ChangeState overwrites it.
 	/// </summary>
 	public void NoClicked() {
-		GameManager.GameState gameState = SingeltonBase<GameManager> .Instance.GetPreviousGameState ();
-		SingeltonBase<GameManager>.Instance.ChangeState (GameManager.SoundState.BUTTONCLICKSOUND, GameManager.GameState.VEHICLESELECTIONMENU);
-		SingeltonBase<GameManager>.Instance.SetPreviousGameState (gameState);
+		GameManager.GameState gameState = GameManager.Instance.GetPreviousGameState ();
+		GameManager.Instance.ChangeState (GameManager.SoundState.BUTTONCLICKSOUND, GameManager.GameState.VEHICLESELECTIONMENU);
+		GameManager.Instance.SetPreviousGameState (gameState);
 	}
 
 	public void YesClicked() {
-		SingeltonBase<SoundManager>.Instance.PlayAudio();
+		SoundManager.Instance.PlayAudio();
 		// The state has to be read before the final ChangeState, which replaces it with
 		// VEHICLESELECTIONMENU.
-		if (SingeltonBase<GameManager>.Instance.GetCurrentGameState () == GameManager.GameState.OUTOFCOINSHANDLINGUPGRADE) {
+		if (GameManager.Instance.GetCurrentGameState () == GameManager.GameState.OUTOFCOINSHANDLINGUPGRADE) {
 
-		} else if (SingeltonBase<GameManager>.Instance.GetCurrentGameState () == GameManager.GameState.CONFIRMENGINEUPGRADE) {
+		} else if (GameManager.Instance.GetCurrentGameState () == GameManager.GameState.CONFIRMENGINEUPGRADE) {
 			FindObjectOfType<VehicleMenuManager>().ApplyEngineUpgrade();
-		}else if (SingeltonBase<GameManager>.Instance.GetCurrentGameState () == GameManager.GameState.CONFIRMSTEERINGUPGRADE) {
+		}else if (GameManager.Instance.GetCurrentGameState () == GameManager.GameState.CONFIRMSTEERINGUPGRADE) {
 			FindObjectOfType<VehicleMenuManager>().ApplySteerUpgrade();
-		} else if (SingeltonBase<GameManager>.Instance.GetCurrentGameState () == GameManager.GameState.CONFIRMBRAKESUPGRADE) {
+		} else if (GameManager.Instance.GetCurrentGameState () == GameManager.GameState.CONFIRMBRAKESUPGRADE) {
 			FindObjectOfType<VehicleMenuManager>().ApplyBrakesUpgarde();
-		} else if (SingeltonBase<GameManager>.Instance.GetCurrentGameState () == GameManager.GameState.VEHICLEUNLOCK) {
+		} else if (GameManager.Instance.GetCurrentGameState () == GameManager.GameState.VEHICLEUNLOCK) {
 			FindObjectOfType<VehicleMenuManager>().VehiclePurchaseSuccessfull();
 		}
 		// Every branch, including no match, returns to vehicle selection.
-		SingeltonBase<GameManager>.Instance.ChangeState (GameManager.SoundState.BUTTONCLICKSOUND, GameManager.GameState.VEHICLESELECTIONMENU);
+		GameManager.Instance.ChangeState (GameManager.SoundState.BUTTONCLICKSOUND, GameManager.GameState.VEHICLESELECTIONMENU);
 	}
 }

@@ -40,17 +40,17 @@ public class WheelControllerGenericNew : MonoBehaviour
     }
 
     void OutofTime(){
-        SingeltonBase<SubMenusManager>.Instance.DisableHud();
+        SubMenusManager.Instance.DisableHud();
         removePhysics();
-        SingeltonBase<GameManager>.Instance.ChangeState(GameManager.SoundState.LEVELFAILSOUND, GameManager.GameState.LEVELOUTOFTIME);
+        GameManager.Instance.ChangeState(GameManager.SoundState.LEVELFAILSOUND, GameManager.GameState.LEVELOUTOFTIME);
     }
     void levelFail(){
-        SingeltonBase<SubMenusManager>.Instance.DisableHud();
+        SubMenusManager.Instance.DisableHud();
         removePhysics();
-        SingeltonBase<GameManager>.Instance.ChangeState(GameManager.SoundState.LEVELFAILSOUND, GameManager.GameState.CRASHED);
+        GameManager.Instance.ChangeState(GameManager.SoundState.LEVELFAILSOUND, GameManager.GameState.CRASHED);
     }
     void levelComplete(){
-        SingeltonBase<SubMenusManager>.Instance.DisableHud();
+        SubMenusManager.Instance.DisableHud();
         removePhysics();
         // Progress unlocks only when the player beats their highest unlocked level, so replaying
         // an earlier level unlocks nothing. Episodes are 1-based, hence the -1 index.
@@ -72,7 +72,7 @@ public class WheelControllerGenericNew : MonoBehaviour
                 UserPrefs.unlockedEpisodeNumber = UserPrefs.currentEpisode+1;
             }
         }
-        SingeltonBase<GameManager>.Instance.ChangeState(GameManager.SoundState.LEVELSUCCESSSOUND, GameManager.GameState.LEVELCOMPLETE);
+        GameManager.Instance.ChangeState(GameManager.SoundState.LEVELSUCCESSSOUND, GameManager.GameState.LEVELCOMPLETE);
         UserPrefs.Save();
     }
     public void removePhysics(){
@@ -83,8 +83,8 @@ public class WheelControllerGenericNew : MonoBehaviour
     }
     public void ReviveEffect(){
         isLevelFinished = false;
-        SingeltonBase<GameManager>.Instance.ChangeState(GameManager.GameState.GAMEPLAY);
-        SingeltonBase<SubMenusManager>.Instance.EnableHud();
+        GameManager.Instance.ChangeState(GameManager.GameState.GAMEPLAY);
+        SubMenusManager.Instance.EnableHud();
         Respawn();
     }
     public void Revive()

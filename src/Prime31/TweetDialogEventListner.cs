@@ -22,18 +22,18 @@ namespace Prime31 {
 			#if UNITY_IPHONE || UNITY_ANDROID
 			Debug.Log("Post tweet msg : "+ tweetTxt.value);
 			SocialManager facebookmanger= GameObject.FindGameObjectWithTag("SocialManager").GetComponent<SocialManager>();
-			SingeltonBase<SubMenusManager> .Instance.socialManager.TwitterPostStatus (tweetTxt.text);
+			SubMenusManager.Instance.socialManager.TwitterPostStatus (tweetTxt.text);
 			#endif
 		}
 
 		public void OnClickOK() {
-			SingeltonBase<GameManager> .Instance.ChangeState (GameManager.SoundState.BUTTONCLICKSOUND);
+			GameManager.Instance.ChangeState (GameManager.SoundState.BUTTONCLICKSOUND);
 			postTweet ();
-			SingeltonBase<GameManager> .Instance.ChangeState (GameManager.SoundState.BUTTONCLICKSOUND, SingeltonBase<GameManager> .Instance.GetPreviousGameState ());
+			GameManager.Instance.ChangeState (GameManager.SoundState.BUTTONCLICKSOUND, GameManager.Instance.GetPreviousGameState ());
 		}
 
 		public void OnClickClose() {
-			SingeltonBase<GameManager> .Instance.ChangeState (GameManager.SoundState.BUTTONCLICKSOUND, SingeltonBase<GameManager> .Instance.GetPreviousGameState ());
+			GameManager.Instance.ChangeState (GameManager.SoundState.BUTTONCLICKSOUND, GameManager.Instance.GetPreviousGameState ());
 		}
 	}
 }
