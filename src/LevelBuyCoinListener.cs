@@ -45,14 +45,14 @@ public class LevelBuyCoinListener : MonoBehaviour
 		// store returns to.
 		if (GameManager.Instance.GetPreviousGameState() == GameManager.GameState.CRASHED)
 		{
-			UnityEngine.Object.Destroy(GameObject.FindGameObjectWithTag("LevelBuyCoin"));
+			Destroy(GameObject.FindGameObjectWithTag("LevelBuyCoin"));
 			Resources.UnloadUnusedAssets();
 			GameManager.Instance.ChangeState(GameManager.SoundState.BUTTONCLICKSOUND, GameManager.GameState.CRASHED);
 			GameManager.Instance.ChangeState(GameManager.SoundState.BUTTONCLICKSOUND, GameManager.GameState.STORE);
 		}
 		else if (GameManager.Instance.GetPreviousGameState() == GameManager.GameState.LEVELOUTOFTIME)
 		{
-			UnityEngine.Object.Destroy(GameObject.FindGameObjectWithTag("LevelBuyCoin"));
+			Destroy(GameObject.FindGameObjectWithTag("LevelBuyCoin"));
 			Resources.UnloadUnusedAssets();
 			GameManager.Instance.ChangeState(GameManager.SoundState.BUTTONCLICKSOUND, GameManager.GameState.LEVELOUTOFTIME);
 			GameManager.Instance.ChangeState(GameManager.SoundState.BUTTONCLICKSOUND, GameManager.GameState.STORE);
@@ -61,21 +61,21 @@ public class LevelBuyCoinListener : MonoBehaviour
 		{
 			// The menus close their own screen object rather than the prompt, so the prompt stays
 			// until that state change removes it.
-			UnityEngine.Object.Destroy(GameObject.FindGameObjectWithTag("VehicleSelectionMenu"));
+			Destroy(GameObject.FindGameObjectWithTag("VehicleSelectionMenu"));
 			Resources.UnloadUnusedAssets();
 			GameManager.Instance.ChangeState(GameManager.SoundState.BUTTONCLICKSOUND, GameManager.GameState.VEHICLESELECTIONMENU);
 			GameManager.Instance.ChangeState(GameManager.SoundState.BUTTONCLICKSOUND, GameManager.GameState.STORE);
 		}
 		else if (GameManager.Instance.GetPreviousGameState() == GameManager.GameState.EPISODEMENU)
 		{
-			UnityEngine.Object.Destroy(GameObject.FindGameObjectWithTag("EpisodeMenu"));
+			Destroy(GameObject.FindGameObjectWithTag("EpisodeMenu"));
 			Resources.UnloadUnusedAssets();
 			GameManager.Instance.ChangeState(GameManager.SoundState.BUTTONCLICKSOUND, GameManager.GameState.EPISODEMENU);
 			GameManager.Instance.ChangeState(GameManager.SoundState.BUTTONCLICKSOUND, GameManager.GameState.STORE);
 		}
 		else if (GameManager.Instance.GetPreviousGameState() == GameManager.GameState.MODESELECTIONMENU)
 		{
-			UnityEngine.Object.Destroy(GameObject.FindGameObjectWithTag("ModeSelectionMenu"));
+			Destroy(GameObject.FindGameObjectWithTag("ModeSelectionMenu"));
 			Resources.UnloadUnusedAssets();
 			GameManager.Instance.ChangeState(GameManager.SoundState.BUTTONCLICKSOUND, GameManager.GameState.MODESELECTIONMENU);
 			GameManager.Instance.ChangeState(GameManager.SoundState.BUTTONCLICKSOUND, GameManager.GameState.STORE);
@@ -84,7 +84,7 @@ public class LevelBuyCoinListener : MonoBehaviour
 		{
 			// Fallback with no state re-entry, so the store returns to whatever state the
 			// GameManager last held.
-			UnityEngine.Object.Destroy(GameObject.FindGameObjectWithTag("LevelBuyCoin"));
+			Destroy(GameObject.FindGameObjectWithTag("LevelBuyCoin"));
 			GameManager.Instance.ChangeState(GameManager.SoundState.BUTTONCLICKSOUND, GameManager.GameState.STORE);
 		}
 	}

@@ -96,7 +96,7 @@ public class LevelCompleteMenuLocalize : MonoBehaviour
 		GameManager.Instance.ChangeState(GameManager.GameState.SHOWAD);
 		SoundManager.Instance.StopLevelCompleteSound();
 		GameManager.Instance.ChangeState(GameManager.SoundState.BUTTONCLICKSOUND, GameManager.GameState.LOADING);
-		base.StartCoroutine(MenuManager.Instance.LoadScene(1f));
+		StartCoroutine(MenuManager.Instance.LoadScene(1f));
 	}
 
 	public void bttnHomeClicked()
@@ -166,6 +166,6 @@ public class LevelCompleteMenuLocalize : MonoBehaviour
 		SubMenusManager.Instance.DestroyHud();
 		Resources.UnloadUnusedAssets();
 		GameManager.Instance.ChangeState(GameManager.SoundState.BUTTONCLICKSOUND, GameManager.GameState.LOADING);
-		base.StartCoroutine(MenuManager.Instance.LoadScene(1f));
+		StartCoroutine(MenuManager.Instance.LoadScene(1f));
 	}
 }

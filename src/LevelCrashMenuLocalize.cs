@@ -93,7 +93,7 @@ public class LevelCrashMenuLocalize : MonoBehaviour
 		SubMenusManager.Instance.DestroyHud();
 		Resources.UnloadUnusedAssets();
 		GameManager.Instance.ChangeState(GameManager.SoundState.BUTTONCLICKSOUND, GameManager.GameState.LOADING);
-		base.StartCoroutine(MenuManager.Instance.LoadScene(1f));
+		StartCoroutine(MenuManager.Instance.LoadScene(1f));
 	}
 
 	/// <summary>
@@ -105,6 +105,6 @@ public class LevelCrashMenuLocalize : MonoBehaviour
 		GameManager.Instance.ChangeState(GameManager.SoundState.BUTTONCLICKSOUND, GameManager.GameState.REVIVE);
 		UnityAdsHelper.isRewardedAd = true;
 		UnityAdsHelper.ShowAd("rewardedVideo");
-		UnityEngine.Object.Destroy(base.gameObject);
+		Destroy(gameObject);
 	}
 }

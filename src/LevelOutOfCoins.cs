@@ -75,7 +75,7 @@ public class LevelOutOfCoins : MonoBehaviour
 	public void No()
 	{
 		SoundManager.Instance.PlayAudio();
-		UnityEngine.Object.Destroy(base.gameObject);
+		Destroy(gameObject);
 		Resources.UnloadUnusedAssets();
 		GameManager.Instance.ChangeState(GameManager.SoundState.BUTTONCLICKSOUND, GameManager.Instance.GetPreviousGameState());
 	}
@@ -106,7 +106,7 @@ public class LevelOutOfCoins : MonoBehaviour
 			GameManager.Instance.PurchasePackage("com.brilaro.monster.truck.derby.2000coins");
 			break;
 		}
-		UnityEngine.Object.Destroy(base.gameObject);
+		Destroy(gameObject);
 	}
 
 	public void Click_Opt2()
@@ -116,7 +116,7 @@ public class LevelOutOfCoins : MonoBehaviour
 		GameManager.Instance.SetCurrentGameState(GameManager.Instance.GetPreviousGameState());
 		SoundManager.Instance.PlayAudio();
 		GameManager.Instance.PurchasePackage("com.brilaro.monster.truck.derby.100000coins");
-		UnityEngine.Object.Destroy(base.gameObject);
+		Destroy(gameObject);
 	}
 
 	public void StoreButton()
@@ -125,14 +125,14 @@ public class LevelOutOfCoins : MonoBehaviour
 		GAManager.Instance.LogDesignEvent("MainMenu:Shop");
 		if (GameManager.Instance.GetPreviousGameState() == GameManager.GameState.CRASHED)
 		{
-			UnityEngine.Object.Destroy(base.gameObject);
+			Destroy(gameObject);
 			Resources.UnloadUnusedAssets();
 			GameManager.Instance.ChangeState(GameManager.SoundState.BUTTONCLICKSOUND, GameManager.GameState.CRASHED);
 			GameManager.Instance.ChangeState(GameManager.SoundState.BUTTONCLICKSOUND, GameManager.GameState.STORE);
 		}
 		else if (GameManager.Instance.GetPreviousGameState() == GameManager.GameState.LEVELOUTOFTIME)
 		{
-			UnityEngine.Object.Destroy(base.gameObject);
+			Destroy(gameObject);
 			Resources.UnloadUnusedAssets();
 			GameManager.Instance.ChangeState(GameManager.SoundState.BUTTONCLICKSOUND, GameManager.GameState.LEVELOUTOFTIME);
 			GameManager.Instance.ChangeState(GameManager.SoundState.BUTTONCLICKSOUND, GameManager.GameState.STORE);
@@ -146,21 +146,21 @@ public class LevelOutOfCoins : MonoBehaviour
 		}
 		else if (GameManager.Instance.GetPreviousGameState() == GameManager.GameState.EPISODEMENU)
 		{
-			UnityEngine.Object.Destroy(GameObject.FindGameObjectWithTag("EpisodeMenu"));
+			Destroy(GameObject.FindGameObjectWithTag("EpisodeMenu"));
 			Resources.UnloadUnusedAssets();
 			GameManager.Instance.ChangeState(GameManager.SoundState.BUTTONCLICKSOUND, GameManager.GameState.EPISODEMENU);
 			GameManager.Instance.ChangeState(GameManager.SoundState.BUTTONCLICKSOUND, GameManager.GameState.STORE);
 		}
 		else if (GameManager.Instance.GetPreviousGameState() == GameManager.GameState.MODESELECTIONMENU)
 		{
-			UnityEngine.Object.Destroy(GameObject.FindGameObjectWithTag("ModeSelectionMenu"));
+			Destroy(GameObject.FindGameObjectWithTag("ModeSelectionMenu"));
 			Resources.UnloadUnusedAssets();
 			GameManager.Instance.ChangeState(GameManager.SoundState.BUTTONCLICKSOUND, GameManager.GameState.MODESELECTIONMENU);
 			GameManager.Instance.ChangeState(GameManager.SoundState.BUTTONCLICKSOUND, GameManager.GameState.STORE);
 		}
 		else
 		{
-			UnityEngine.Object.Destroy(base.gameObject);
+			Destroy(gameObject);
 			GameManager.Instance.ChangeState(GameManager.SoundState.BUTTONCLICKSOUND, GameManager.GameState.STORE);
 		}
 	}

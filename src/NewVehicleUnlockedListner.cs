@@ -15,6 +15,6 @@ public class NewVehicleUnlockedListner : MonoBehaviour
 	{
 		// Returns to the state that opened the notice before removing it.
 		GameManager.Instance.ChangeState(GameManager.Instance.GetPreviousGameState());
-		UnityEngine.Object.Destroy(base.gameObject);
+		Destroy(gameObject);
 	}
 }

@@ -14,7 +14,7 @@ public class OutOfTimeEventListner : MonoBehaviour
 		// background still enabled.
 		if (UserPrefs.currentLevel + 1 > 18)
 		{
-			NGUITools.SetActive(base.gameObject, false);
+			NGUITools.SetActive(gameObject, false);
 		}
 		SubMenusManager.Instance.EnableBackground();
 		// isAudioDisabled marks that this screen muted the sound, so each exit button restores it
