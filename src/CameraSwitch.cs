@@ -11,7 +11,7 @@ public class CameraSwitch : MonoBehaviour
 	{
 		// random starts at 0, so the first point is shown at start. cameraPoints must not be
 		// empty.
-		cameraPoints[(int)random].SetActive(true);
+		cameraPoints[random].SetActive(true);
 		StartCoroutine(changecamera());
 	}
 	

@@ -558,20 +558,20 @@ public class GameManager : SingeltonBase<GameManager>
                     
 
                     // Maps modes to modesUnlockArray slots 1 to 4. Slot 0 is never set here.
-                    if ((int)UnlockModesEventListner.mode==(int)Constants.GAME_MODE.DUEL_MODE)
+                    if (UnlockModesEventListner.mode == Constants.GAME_MODE.DUEL_MODE)
                     {
                         UserPrefs.modesUnlockArray[1] = true;
                     }
 
-                    if ((int)UnlockModesEventListner.mode == (int)Constants.GAME_MODE.FRAG_ZONE_MODE)
+                    if (UnlockModesEventListner.mode == Constants.GAME_MODE.FRAG_ZONE_MODE)
                     {
                         UserPrefs.modesUnlockArray[2] = true;
                     }
-                    if ((int)UnlockModesEventListner.mode == (int)Constants.GAME_MODE.BOMB_MODE)
+                    if (UnlockModesEventListner.mode == Constants.GAME_MODE.BOMB_MODE)
                     {
                         UserPrefs.modesUnlockArray[3] = true;
                     }
-                    if ((int)UnlockModesEventListner.mode == (int)Constants.GAME_MODE.KIDS)
+                    if (UnlockModesEventListner.mode == Constants.GAME_MODE.KIDS)
                     {
                         UserPrefs.modesUnlockArray[4] = true;
                     }

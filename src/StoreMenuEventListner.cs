@@ -39,17 +39,17 @@ public class StoreMenuEventListner : MonoBehaviour
 		coinslbl.text =  UserPrefs.totalCoins.ToString();
 
 
-		((UILabel)arrayOfCoins[5].packageAmountlbl).GetComponent<UILabel>().text = "$0.99";
-		((UILabel)arrayOfCoins[4].packageAmountlbl).GetComponent<UILabel>().text ="$19.99";
-		((UILabel)arrayOfCoins[4].PackageCoinslbl).GetComponent<UILabel>().text = "100,000"; 
-		((UILabel)arrayOfCoins[3].packageAmountlbl).GetComponent<UILabel>().text ="$9.99";
-		((UILabel)arrayOfCoins[3].PackageCoinslbl).GetComponent<UILabel>().text = "40,000";
-		((UILabel)arrayOfCoins[2].packageAmountlbl).GetComponent<UILabel>().text ="$4.99";
-		((UILabel)arrayOfCoins[2].PackageCoinslbl).GetComponent<UILabel>().text = "15,000";
-		((UILabel)arrayOfCoins[1].packageAmountlbl).GetComponent<UILabel>().text ="$1.99";
-		((UILabel)arrayOfCoins[1].PackageCoinslbl).GetComponent<UILabel>().text = "5,000";
-		((UILabel)arrayOfCoins[0].packageAmountlbl).GetComponent<UILabel>().text ="$0.99";
-		((UILabel)arrayOfCoins[0].PackageCoinslbl).GetComponent<UILabel>().text = "2,000";
+		arrayOfCoins[5].packageAmountlbl.GetComponent<UILabel>().text = "$0.99";
+		arrayOfCoins[4].packageAmountlbl.GetComponent<UILabel>().text ="$19.99";
+		arrayOfCoins[4].PackageCoinslbl.GetComponent<UILabel>().text = "100,000"; 
+		arrayOfCoins[3].packageAmountlbl.GetComponent<UILabel>().text ="$9.99";
+		arrayOfCoins[3].PackageCoinslbl.GetComponent<UILabel>().text = "40,000";
+		arrayOfCoins[2].packageAmountlbl.GetComponent<UILabel>().text ="$4.99";
+		arrayOfCoins[2].PackageCoinslbl.GetComponent<UILabel>().text = "15,000";
+		arrayOfCoins[1].packageAmountlbl.GetComponent<UILabel>().text ="$1.99";
+		arrayOfCoins[1].PackageCoinslbl.GetComponent<UILabel>().text = "5,000";
+		arrayOfCoins[0].packageAmountlbl.GetComponent<UILabel>().text ="$0.99";
+		arrayOfCoins[0].PackageCoinslbl.GetComponent<UILabel>().text = "2,000";
 	}
 
 	void OnEnable()

@@ -31,8 +31,8 @@ public class TouchCamera : MonoBehaviour {
 				Vector2 newTouchPosition = Input.GetTouch(0).position;
 				
 				// Trouver la différence entre les deux touchés pour changer la position de la caméra (ce qui donnera un effet mobile)
-				transform.position += transform.TransformDirection((Vector3) ((Vector2) oldTouchPositions[0] - newTouchPosition) * GetComponent<Camera>().orthographicSize / GetComponent<Camera>().pixelHeight * 2f);
-				oldTouchPositions[0] = (Vector2) newTouchPosition;
+				transform.position += transform.TransformDirection(((Vector2) oldTouchPositions[0] - newTouchPosition) * GetComponent<Camera>().orthographicSize / GetComponent<Camera>().pixelHeight * 2f);
+				oldTouchPositions[0] = newTouchPosition;
 			}
 		}
 		else {
@@ -56,16 +56,16 @@ public class TouchCamera : MonoBehaviour {
 				transform.position += transform.TransformDirection((Vector3) ((oldTouchPositions[0] + oldTouchPositions[1] - screen) * GetComponent<Camera>().orthographicSize / screen.y));
 				
 				// Rotate and zoom around the center
-				transform.localRotation *= Quaternion.Euler(new Vector3(0, 0, Mathf.Asin(Mathf.Clamp((oldTouchVector.y * newTouchVector.x - oldTouchVector.x * newTouchVector.y) / oldTouchDistance / newTouchDistance, -1f, 1f)) / 0.0174532924f));
+				transform.localRotation *= Quaternion.Euler(new Vector3(0, 0, Mathf.Asin(Mathf.Clamp((oldTouchVector.y * newTouchVector.x - oldTouchVector.x * newTouchVector.y) / oldTouchDistance / newTouchDistance, -1f, 1f)) / Mathf.Deg2Rad));
 				// The ratio is old over new distance. Spreading the fingers from 200 to 400 px
 				// halves the size, which zooms in.
 				GetComponent<Camera>().orthographicSize *= (oldTouchDistance / newTouchDistance);
 				
 				// Find difference from the old middle to the new middle to change camera's position
-				transform.position -= transform.TransformDirection((Vector3) ((newTouchPositions[0] + newTouchPositions[1] - screen) * GetComponent<Camera>().orthographicSize / screen.y));
+				transform.position -= transform.TransformDirection((newTouchPositions[0] + newTouchPositions[1] - screen) * GetComponent<Camera>().orthographicSize / screen.y);
 				
-				oldTouchPositions[0] = (Vector2) newTouchPositions[0];
-				oldTouchPositions[1] = (Vector2) newTouchPositions[1];
+				oldTouchPositions[0] = newTouchPositions[0];
+				oldTouchPositions[1] = newTouchPositions[1];
 				oldTouchVector = newTouchVector;
 				oldTouchDistance = newTouchDistance;
 			}
