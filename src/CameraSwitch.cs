@@ -5,13 +5,13 @@ public class CameraSwitch : MonoBehaviour
 {
 	public GameObject[] cameraPoints;
 	public SWS.splineMove Truck01, Truck02, Truck03;
-	private int random;
+	private int currentPoint;
 
 	private void Start()
 	{
-		// random starts at 0, so the first point is shown at start. cameraPoints must not be
+		// currentPoint starts at 0, so the first point is shown at start. cameraPoints must not be
 		// empty.
-		cameraPoints[random].SetActive(true);
+		cameraPoints[currentPoint].SetActive(true);
 		StartCoroutine(changecamera());
 	}
 	
@@ -32,13 +32,13 @@ public class CameraSwitch : MonoBehaviour
 		yield return new WaitForSeconds(1f);
 		while(true)
 		{
-			cameraPoints[random].SetActive(false);
-			random++;
-			if (random > cameraPoints.Length - 1)
+			cameraPoints[currentPoint].SetActive(false);
+			currentPoint++;
+			if (currentPoint > cameraPoints.Length - 1)
 			{
-				random = 0;
+				currentPoint = 0;
 			}
-			cameraPoints[random].SetActive(true);
+			cameraPoints[currentPoint].SetActive(true);
 			yield return new WaitForSeconds(1f); 
 		}
 	}

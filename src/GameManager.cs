@@ -397,8 +397,8 @@ public class GameManager : SingeltonBase<GameManager>
             {
                 UserPrefs.isEmptyTransaction = false;
                 UserPrefs.isRestoreDone = true;
-                GameObject error1 = Instantiate(Resources.Load("MenusNew/SubMenusNew/IAP_Result")) as GameObject;
-                error1.GetComponent<IAPResultHandler>().SetText("Nothing to restore.");
+                GameObject resultPopup = Instantiate(Resources.Load("MenusNew/SubMenusNew/IAP_Result")) as GameObject;
+                resultPopup.GetComponent<IAPResultHandler>().SetText("Nothing to restore.");
                 foreach (StoreMenuEventListner store in FindObjectsOfType<StoreMenuEventListner>()) store.RefreshStatus();
                 UserPrefs.Save();
                 
@@ -419,8 +419,8 @@ public class GameManager : SingeltonBase<GameManager>
                     // The price times 100, cast to int, gives the business event a whole cents
                     // amount, e.g. 9.99 is logged as about 999.
                     GAManager.Instance.LogBusinessEvent((int)(GetProPackagePrices(package) * 100), "CoinsPack", package, InApp_purchaseData, InApp_signature);
-                    GameObject error1 = Instantiate(Resources.Load("MenusNew/SubMenusNew/IAP_Result")) as GameObject;
-                    error1.GetComponent<IAPResultHandler>().SetText("Successfully added " + GetPackageCoins(package) + " coins.");
+                    GameObject resultPopup = Instantiate(Resources.Load("MenusNew/SubMenusNew/IAP_Result")) as GameObject;
+                    resultPopup.GetComponent<IAPResultHandler>().SetText("Successfully added " + GetPackageCoins(package) + " coins.");
                     UserPrefs.Save();
                 }
                 else if (package.Equals("com.brilaro.monster.truck.derby.sheildsmissiles"))
@@ -434,14 +434,14 @@ public class GameManager : SingeltonBase<GameManager>
                     {
                         GAManager.Instance.LogDesignEvent("Restore:"+package);
                         UserPrefs.isRestoreDone = true;
-                        GameObject error1 = Instantiate(Resources.Load("MenusNew/SubMenusNew/IAP_Result")) as GameObject;
-                        error1.GetComponent<IAPResultHandler>().SetText("Restore Successful.");
+                        GameObject resultPopup = Instantiate(Resources.Load("MenusNew/SubMenusNew/IAP_Result")) as GameObject;
+                        resultPopup.GetComponent<IAPResultHandler>().SetText("Restore Successful.");
                     }
                     else
                     {
                         GAManager.Instance.LogBusinessEvent((int)(GetProPackagePrices(package) * 100), "SheildsMissiles", package, InApp_purchaseData, InApp_signature);
-                        GameObject error1 = Instantiate(Resources.Load("MenusNew/SubMenusNew/IAP_Result")) as GameObject;
-                        error1.GetComponent<IAPResultHandler>().SetText("Successfully added 2 missiles and 2 shields per level.");
+                        GameObject resultPopup = Instantiate(Resources.Load("MenusNew/SubMenusNew/IAP_Result")) as GameObject;
+                        resultPopup.GetComponent<IAPResultHandler>().SetText("Successfully added 2 missiles and 2 shields per level.");
                     }
                     foreach (StoreMenuEventListner store in FindObjectsOfType<StoreMenuEventListner>()) store.RefreshStatus();
                     UserPrefs.Save();
@@ -450,8 +450,8 @@ public class GameManager : SingeltonBase<GameManager>
 			    else {
 
 				// A successful result flagged as fake credits nothing.
-				GameObject error = Instantiate (Resources.Load ("MenusNew/SubMenusNew/IAP_Result")) as GameObject;
-				error.GetComponent<IAPResultHandler> ().SetText ("Unable to verifiy purchase.");
+				GameObject resultPopup = Instantiate (Resources.Load ("MenusNew/SubMenusNew/IAP_Result")) as GameObject;
+				resultPopup.GetComponent<IAPResultHandler> ().SetText ("Unable to verifiy purchase.");
 
 			}
 
@@ -459,14 +459,14 @@ public class GameManager : SingeltonBase<GameManager>
 		} else {
 				
 				if (package.Equals ("com.brilaro.monster.truck.derby.sheildsmissiles")) {
-					GameObject error = Instantiate (Resources.Load ("MenusNew/SubMenusNew/IAP_Result")) as GameObject;
-					error.GetComponent<IAPResultHandler> ().SetText ("Unable to buy Shields and Missiles.");
+					GameObject resultPopup = Instantiate (Resources.Load ("MenusNew/SubMenusNew/IAP_Result")) as GameObject;
+					resultPopup.GetComponent<IAPResultHandler> ().SetText ("Unable to buy Shields and Missiles.");
                 }
                 else
                 {
 
-                    GameObject error = Instantiate(Resources.Load("MenusNew/SubMenusNew/IAP_Result")) as GameObject;
-                    error.GetComponent<IAPResultHandler>().SetText("Unable to buy " + GetPackageCoins(package) + " coins.");
+                    GameObject resultPopup = Instantiate(Resources.Load("MenusNew/SubMenusNew/IAP_Result")) as GameObject;
+                    resultPopup.GetComponent<IAPResultHandler>().SetText("Unable to buy " + GetPackageCoins(package) + " coins.");
 
                 }				
 

@@ -25,18 +25,18 @@ public class PauseMenuEventListnerNew : MonoBehaviour {
 		AudioListener.volume = 0f;
 		SetSoundButtonState ();
 		InitializeControls ();
-		// k is the first locked vehicle index. If index 0 is locked, k stays 0 and is treated the
-		// same as all unlocked.
-		int k = 0;
+		// firstLocked is the first locked vehicle index. If index 0 is locked, it stays 0 and is
+		// treated the same as all unlocked.
+		int firstLocked = 0;
 		for (int i = 0; i < UserPrefs.vehicleUnlockArray.Length;i++) {
 			if(UserPrefs.vehicleUnlockArray[i]==false)
 			{
-				k=i;
+				firstLocked=i;
 				break;
 			}
 		}
-		if (k != 0) {
-			vehicleSprite.spriteName=vehicleSpritesNames[k];
+		if (firstLocked != 0) {
+			vehicleSprite.spriteName=vehicleSpritesNames[firstLocked];
 		} else {
 			// Random.Range with ints excludes the upper bound, so this picks 0..4, which is within
 			// the five sprite names.
