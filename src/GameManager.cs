@@ -492,11 +492,9 @@ public class GameManager : SingeltonBase<GameManager>
             {
 			    DateTime currTime = DateTime.Now;
 
-			    DateTime lastAdTime;
-
 			    long rewardTimeBin = Convert.ToInt64 (UserPrefs.adLastTime);
 	
-			    lastAdTime = DateTime.FromBinary (rewardTimeBin);
+			    DateTime lastAdTime = DateTime.FromBinary (rewardTimeBin);
 
 			    TimeSpan time = currTime.Subtract (lastAdTime);
 					

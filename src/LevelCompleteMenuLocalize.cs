@@ -150,7 +150,6 @@ public class LevelCompleteMenuLocalize : MonoBehaviour
 
 	private void setEpisodeMessage()
 	{
-		string text = string.Empty;
 	}
 
 	/// <summary>

@@ -38,8 +38,7 @@ public class LevelSelectionMenuManager : MonoBehaviour
 
 		// This assumes at least one level of the current episode is unlocked. For example, level 10
 		// unlocked gives (10-1)/9, which is panel 1, and level 9 gives panel 0.
-		int q = (UserPrefs.unlockLevelsArrays [UserPrefs.currentEpisode - 1] -1) / levelsPerPanel;
-		currentPanel = q;
+		currentPanel = (UserPrefs.unlockLevelsArrays [UserPrefs.currentEpisode - 1] -1) / levelsPerPanel;
 		Containers [currentPanel].transform.localPosition = new Vector3(0, 10, 0);
 	}
 
@@ -76,7 +75,7 @@ public class LevelSelectionMenuManager : MonoBehaviour
 		// a 0.2 s delay.
 		iTween.MoveTo(Containers[currentPanel], iTween.Hash("x", 1400, "time", 1.3f, "isLocal", true));
 		// The index steps back, wrapping from 0 to the last container.
-		currentPanel = currentPanel == 0 ? currentPanel = Containers.Length - 1: currentPanel - 1;
+		currentPanel = currentPanel == 0 ? Containers.Length - 1 : currentPanel - 1;
 		if (!Containers[currentPanel].activeInHierarchy)
 		{
 			Containers[currentPanel].SetActive(true);
