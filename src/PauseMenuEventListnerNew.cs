@@ -38,9 +38,8 @@ public class PauseMenuEventListnerNew : MonoBehaviour {
 		if (firstLocked != 0) {
 			vehicleSprite.spriteName=vehicleSpritesNames[firstLocked];
 		} else {
-			// Random.Range with ints excludes the upper bound, so this picks 0..4, which is within
-			// the five sprite names.
-			vehicleSprite.spriteName=vehicleSpritesNames[UnityEngine.Random.Range(0,5)];
+			// Random.Range with ints excludes the upper bound, so this picks one of the sprite names.
+			vehicleSprite.spriteName=vehicleSpritesNames[UnityEngine.Random.Range(0,vehicleSpritesNames.Length)];
 			lockedLbl.enabled=false;
 			toUnlock.enabled=false;
 			coinsLabel.enabled=false;
